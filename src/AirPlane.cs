@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zneGif;
+using zneGIF;
 
 /// <summary>
 /// One aircraft: its queued path points and headings, touch and collision rects, and the landing
