@@ -231,7 +231,7 @@ public class SoundPopup : MonoBehaviour {
 	/// <summary>
 	/// While the rate-us dialog is open, this popup ignores input so taps do not reach both layers.
 	/// </summary>
-	private void FixedUpdate(){
+	private void Update(){
 		if (_mRateUsDialog.IsShowingRateUsDialog ()) {
 			return;		
 		}
