@@ -379,14 +379,14 @@ public class AirPlane : PlanSuper
 	
 		mWaitCounter++;
 	
-		// The signal frame advances every 11 updates and wraps after index 5.
+		// The signal frame advances every 11 updates and wraps after index 4, the last of the five.
 		if (mWaitCounter > 10) {
 		
 			mWaitCounter = 0;
 		
 			mSignalDrawCounter++;
 		
-			if (mSignalDrawCounter > 5) {
+			if (mSignalDrawCounter > 4) {
 			
 				mSignalDrawCounter = 0;
 			

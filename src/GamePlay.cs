@@ -437,10 +437,10 @@ public class GamePlay : MonoBehaviour
 		GameModel.GameMode = aId - 1;
 		PlayerPrefs.SetInt ("GameMode", GameModel.GameMode);
 		
-		// Setting ids 1 to 4 give 6, 8, 10 and 12 aircraft. The setting is stored for the next
-		// load, but maxPlane is not updated, and Update resets mMaxPlaneOnScreen to maxPlane every
-		// frame.
+		// Setting ids 1 to 4 give 6, 8, 10 and 12 aircraft, kept in maxPlane, which Update copies to
+		// mMaxPlaneOnScreen every frame, and stored for the next load.
 		mMaxPlaneOnScreen = 6 + (aId - 1) * 2;
+		maxPlane = mMaxPlaneOnScreen;
 		PlayerPrefs.SetInt ("MaxPlaneOnScreen", mMaxPlaneOnScreen);
 		isSettingShow = false;
 	}

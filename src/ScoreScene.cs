@@ -246,9 +246,7 @@ public class ScoreScene : MonoBehaviour
                 }
                 // player name and score
                 string player = FirstCharToUpper(_PlayerName);
-                // This overwrites the capitalised value from the line above, so the local name is
-                // shown as stored.
-                player = maxString12(_PlayerName);
+                player = maxString12(player);
 				GUI.Label(new Rect(ScaleX(539), ScaleY(321), ScaleX(200), ScaleY(60)), "<color=white> " + player + "</color>", FontScore);
 				GUI.Label(new Rect(ScaleX(539), ScaleY(355), ScaleX(200), ScaleY(60)), "<color=white> " + _BestScore + "</color>", FontScore);
                 

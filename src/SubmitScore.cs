@@ -300,7 +300,7 @@ public class SubmitScore : MonoBehaviour
 						titleText="Try again";
 						if (mCountry == "other" || mCountry == "Not Found" || mCountry == "OTHER" || mCountry == "Other")
 						{
-							this._AlertMessege = maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mPlayerName))) + " has highest score " + mScore + ".\n\nNow its your turn :)" ;
+							this._AlertMessege = maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName))) + " has highest score " + mScore + ".\n\nNow its your turn :)" ;
 								
                         }
                         else

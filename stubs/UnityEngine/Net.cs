@@ -14,7 +14,10 @@ namespace UnityEngine
 {
 	public sealed class WWW : IDisposable
 	{
-		public static readonly string ServerAddress = Environment.GetEnvironmentVariable("GAME_SERVER");
+		public static string ServerAddress
+		{
+			get { return Environment.GetEnvironmentVariable("GAME_SERVER"); }
+		}
 		static readonly HttpClient mClient = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
 		byte[] mBytes = new byte[0];

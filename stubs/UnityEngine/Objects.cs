@@ -240,9 +240,16 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		/// <summary>One line: control characters (a binary body logged as text) show as '?'.</summary>
 		public static void Log(object message)
 		{
-			Engine.Print("log " + message);
+			char[] text = ("" + message).ToCharArray();
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (char.IsControl(text[i]))
+					text[i] = '?';
+			}
+			Engine.Print("log " + new string(text));
 		}
 	}
 
