@@ -37,7 +37,7 @@ namespace UnityEngine
 		{
 			if (e is TargetInvocationException && e.InnerException != null)
 				e = e.InnerException;
-			Print("error " + e.GetType().Name + ": " + e.Message.Replace("\n", " ") + (Environment.GetEnvironmentVariable("GAME_TRACE") != null ? e.StackTrace : ""));
+			Print("error " + e.GetType().Name + ": " + e.Message.Replace("\n", " "));
 		}
 
 		/// <summary>The touches and key of the next frame.</summary>

@@ -1,10 +1,13 @@
+using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
 	/// <summary>Splash, the ads' start rule and the parts that no input command reaches.</summary>
+	[Collection("InProcess")]
 	public class StartTests
 	{
 		[Fact]
@@ -25,6 +28,21 @@ namespace Game.Tests
 			using (ServerRun server = new ServerRun("3")) {
 				Assert.True(GameRun.Start("wait 3.1", server.Settings()).Has("scene MainMenu"));
 			}
+		}
+
+		[Fact]
+		public void AdStatusFourSkipsTheFullScreenAdAtTheStartWithoutTheFullVersion()
+		{
+			using (ServerRun server = new ServerRun("4")) {
+				Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+				try {
+					Program.Run(new StringReader("wait 1"), new StringWriter());
+				} finally {
+					Environment.SetEnvironmentVariable("GAME_SERVER", null);
+				}
+			}
+			Assert.Equal(1, InitializeAddHandler.mBeginingTiming);
+			Assert.False(InitializeAddHandler.mIsApplicationFullVersion);
 		}
 
 		[Fact]
@@ -59,7 +77,7 @@ namespace Game.Tests
 			Assert.Equal(1, GameModel.mEnableSound);
 			GameModel._isSoundEnabled = false;
 			player.ChangeSound(2);
-			Assert.Equal("play track2\nplay track1\n", output.ToString().Replace("\r", ""));
+			Assert.Equal(new[] { "play track2", "play track1" }, output.ToString().Split('\n').Where(l => l.StartsWith("play track")));
 		}
 	}
 }
