@@ -87,7 +87,7 @@ namespace UnityEngine
 				Print(line);
 		}
 
-		public static string Number(float aValue)
+		internal static string Number(float aValue)
 		{
 			return Math.Round(aValue, 1).ToString("0.#", CultureInfo.InvariantCulture);
 		}
@@ -185,11 +185,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float mSeconds;
 
@@ -199,7 +195,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 	}
 }

@@ -103,11 +103,7 @@ namespace UnityEngine
 		public Vector3 position;
 	}
 
-	public class Behaviour : Component
-	{
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		internal bool mStarted;
 
@@ -144,7 +140,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Camera : Behaviour
+	public sealed class Camera : Component
 	{
 		public Color backgroundColor;
 
@@ -179,7 +175,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class AudioSource : Behaviour
+	public sealed class AudioSource : Component
 	{
 		public AudioClip clip;
 		public bool loop;
@@ -234,7 +230,6 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
