@@ -20,6 +20,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AButtonIsPressedOnceByATouchThatBeganAndEndedOnIt()
+		{
+			GameRun run = GameRun.Start("wait 3.1; tap 300 425; wait 0.2; drag 300 140 600 140; wait 0.1; tap 600 140; wait 0.1");
+			Assert.Equal(1, run.Count("scene BgScreen"));
+			Assert.False(run.Has("scene GamePlay"), run.ToString());
+		}
+
+		[Fact]
+		public void AnHttpAddressOpensAsItIs()
+		{
+			Assert.True(GameRun.Start("wait 3.1; tap 400 150").Has("url http://www.stories.example"));
+		}
+
+		[Fact]
 		public void StartSkipFullAddLoadsAtOnceWithNoAdLoadedAndInFullVersion()
 		{
 			using (ServerRun server = new ServerRun()) {
