@@ -32,11 +32,15 @@ public class BannerAddImp : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Takes taps only while the last frame drew the banner touchable.
+	/// </summary>
 	void Update()
 	{
 		if (mIsTouchable) {
 			mBannerButton.HandleInput();
 		}
+		mIsTouchable = false;
 	}
 
 	private void Banner_Pressed_Event(int aId)

@@ -155,7 +155,7 @@ public class ZneGifLoader : MonoBehaviour
 			if(mTotalArray.Count > 0){
 
 				if(PlayerPrefs.GetInt("lastScene",-1)==-1){
-					mSelectedIndex = -1;
+					mSelectedIndex = 0;
 					PlayerPrefs.SetInt("lastScene",0);
 				}else{
 					mSelectedIndex = PlayerPrefs.GetInt("lastScene",0);

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine and its renderer, which are not on this machine: the immediate-mode
 // GUI records each frame's draws (texture name and rect, label text and rect, rotation) for the
-// host's `screen` command, and GUI.Button answers a touch that ends inside its rect.
+// host's `screen` command, and GUI.Button answers a touch that began and ends inside its rect.
 using System;
 using System.Collections.Generic;
 
@@ -44,6 +44,7 @@ namespace UnityEngine
 		public static Matrix4x4 matrix;
 		static readonly Stack<Vector2> mScrollOffsets = new Stack<Vector2>();
 		static Vector2 mOffset;
+		static string mHotButton;
 
 		internal static void ResetFrame()
 		{
@@ -86,11 +87,15 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Rect placed = Place(position);
-			Record("button " + OneLine(text) + " @ " + placed);
+			string button = OneLine(text) + " @ " + placed;
+			Record("button " + button);
 			if (Input.touchCount == 0)
 				return false;
 			Touch touch = Input.GetTouch(0);
-			return touch.phase == TouchPhase.Ended && placed.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y));
+			bool inside = placed.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y));
+			if (touch.phase == TouchPhase.Began && inside)
+				mHotButton = button;
+			return touch.phase == TouchPhase.Ended && inside && mHotButton == button;
 		}
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)

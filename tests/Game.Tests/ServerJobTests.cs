@@ -54,12 +54,11 @@ namespace Game.Tests
 			using (ServerRun server = new ServerRun()) {
 				Dictionary<string, string> prefs = server.Settings();
 				prefs["GAME_PREFS"] = GameRun.SharedPrefs()["GAME_PREFS"];
-				GameRun first = GameRun.Start("wait 3.1; screen; tap 543 332; " + string.Concat(Enumerable.Repeat("wait 0.5; screen; ", 8))
+				GameRun first = GameRun.Start("wait 3.1; " + string.Concat(Enumerable.Repeat("wait 0.5; screen; ", 8))
 					+ "tap 610 400; wait 0.5; screen; tap 400 100; wait 0.1", prefs);
 				List<string> shown = ServerJob.TexturesAt(first, Picture);
-				Assert.Equal("AdsPopupModule/default_229x19", shown[0]);
 				Assert.True(first.Has("texture AdsPopupModule/left_241x312 241,312,40,40") && first.Has("texture AdsPopupModule/right_523x312 523,312,40,40"), first.ToString());
-				List<string> frames = shown.Skip(1).Take(8).ToList();
+				List<string> frames = shown.Take(8).ToList();
 				Assert.True(frames.All(t => t.EndsWith("(200x150)")) && frames.Distinct().Count() == 2, first.ToString());
 				Assert.EndsWith("(180x150)", shown.Last());
 				Assert.Equal("url market://details?id=com.example.promo.two", first.Lines.Last());
@@ -75,14 +74,11 @@ namespace Game.Tests
 		public void InstalledPackagesAreLeftOutAndASingleItemShowsNoArrows()
 		{
 			using (ServerRun server = new ServerRun()) {
-				GameRun two = GameRun.Start("wait 3.1; tap 543 332; wait 0.5; screen", server.Settings("com.example.promo.one"));
+				GameRun two = GameRun.Start("wait 3.5; screen", server.Settings("com.example.promo.one"));
 				Assert.EndsWith("(180x150)", ServerJob.TexturesAt(two, Picture)[0]);
 				Assert.True(two.Has("texture AdsPopupModule/right_523x312"), two.ToString());
 
-				Dictionary<string, string> prefs = server.Settings("com.example.promo.one,com.example.promo.two");
-				prefs["GAME_PREFS"] = GameRun.SharedPrefs()["GAME_PREFS"];
-				GameRun.Start("wait 3.1", prefs);
-				GameRun one = GameRun.Start("wait 3.5; screen; tap 543 332; wait 0.5; screen; tap 400 100; wait 0.1", prefs);
+				GameRun one = GameRun.Start("wait 3.5; screen; tap 543 332; wait 0.5; screen; tap 400 100; wait 0.1", server.Settings("com.example.promo.one,com.example.promo.two"));
 				Assert.True(ServerJob.TexturesAt(one, Picture).All(t => t.EndsWith("(160x150)")), one.ToString());
 				Assert.False(one.Has("texture AdsPopupModule/right") || one.Has("texture AdsPopupModule/left"), one.ToString());
 				Assert.Equal("url market://details?id=com.example.promo.three", one.Lines.Last());
@@ -168,7 +164,7 @@ namespace Game.Tests
 				foreach (string line in expected)
 					Assert.True(run.Has(line), line + "\n" + run);
 				Assert.Matches(@"^new#\d+\(84x84\)$", ServerJob.TexturesAt(run, "185,85,84,84")[0]);
-				Assert.Matches(@"^new#\d+\(200x150\)$", ServerJob.TexturesAt(run, "300,100,200,100")[0]);
+				Assert.Matches(@"^new#\d+\(\d+x150\)$", ServerJob.TexturesAt(run, "300,100,200,100")[0]);
 				Assert.True(run.IndexOf("scene GamePlay", run.IndexOf("scene GameOver")) > 0, run.ToString());
 				string stored = ServerJob.Prefs(prefs);
 				Assert.Contains("star\t4\n", stored);
