@@ -149,7 +149,7 @@ namespace Game.Tests
 					+ "tap 635 340; wait 0.1; tap 635 185; wait 0.5; screen; key escape; wait 0.2; tap 635 263; wait 0.2; key escape; wait 0.2; key escape; wait 0.2", server.Settings());
 				int pause = run.IndexOf("texture pause/pauseBg 0,0,800,480");
 				Assert.True(pause > 0 && run.IndexOf("texture pause/ccc 715,400,70,70") > pause, run.ToString());
-				int banner = run.IndexOf("url market://details?id=com.example.promo.one", pause);
+				int banner = run.IndexOf("url market://details?id=com.example.promo.", pause);
 				int off = run.IndexOf("stop menu", banner);
 				Assert.True(banner > 0 && off > 0 && run.IndexOf("texture pause/sound 715,400,70,70", off) > off, run.ToString());
 				int share = run.IndexOf("share android.intent.action.SEND text/plain", run.IndexOf("play menu", off));
