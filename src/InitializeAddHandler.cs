@@ -22,12 +22,12 @@ public class InitializeAddHandler
 
 	private static IGoogleMobileAdsInterstitialClient mInterstitial;
 
-	private AdPosition mPosition;
-	private IGoogleMobileAdsBannerClient mBanner;
+	private IGoogleMobileAdsBannerClient mBanner = new GoogleMobileAds.Android.BannerClient();
 
 	private InitializeAddHandler(AdPosition aPosition)
 	{
-		mPosition = aPosition;
+		mBanner.CreateBannerView(BANNER_AD_UNIT_ID, AdSize.Banner, aPosition);
+		mBanner.LoadAd(new AdRequest());
 	}
 
 	public void ShowGoogleBannerAdd()
@@ -35,19 +35,12 @@ public class InitializeAddHandler
 		if (mIsApplicationFullVersion) {
 			return;
 		}
-		if (mBanner == null) {
-			mBanner = new GoogleMobileAds.Android.BannerClient();
-			mBanner.CreateBannerView(BANNER_AD_UNIT_ID, AdSize.Banner, mPosition);
-			mBanner.LoadAd(new AdRequest());
-		}
 		mBanner.ShowBannerView();
 	}
 
 	public void HideGoogleBanner()
 	{
-		if (mBanner != null) {
-			mBanner.HideBannerView();
-		}
+		mBanner.HideBannerView();
 	}
 
 	/// <summary>

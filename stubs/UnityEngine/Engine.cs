@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine, which is not on this machine: the host side of the frame loop.
 // A frame: a pending scene load is applied, this frame's input is set, Start runs for components not
-// yet started, then FixedUpdate, Update, coroutines, OnGUI and WaitForEndOfFrame coroutines; time
+// yet started, then Update, coroutines, OnGUI and WaitForEndOfFrame coroutines; time
 // advances 1/30 s. An exception from a script is printed and the loop goes on, as Unity does.
 using System;
 using System.Collections;
@@ -64,8 +64,6 @@ namespace UnityEngine
 					Call(b, "Start");
 				}
 			}
-			foreach (MonoBehaviour b in Behaviours())
-				Call(b, "FixedUpdate");
 			foreach (MonoBehaviour b in Behaviours())
 				Call(b, "Update");
 			ResumeCoroutines(false);

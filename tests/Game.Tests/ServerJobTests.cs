@@ -212,7 +212,7 @@ namespace Game.Tests
 			using (ServerRun server = new ServerRun()) {
 				GameRun leads = GameRun.Start(ServerJob.SubmitAndShow + "tap 400 433; wait 0.1", ServerJob.With(server.Settings(), Player));
 				Assert.True(leads.Has(Alert + "Hello \\nBob! you made your country\\n( India ) proud since \\nyou have highest score\\nin the World."), leads.ToString());
-				Assert.True(leads.IndexOf("scene GameOver", leads.IndexOf(Alert + "Hello")) > 0, leads.ToString());
+				Assert.True(leads.IndexOf("scene GameOver", leads.IndexOf("banner bottom hidden", leads.IndexOf(Alert + "Hello"))) > 0, leads.ToString());
 
 				ServerJob.Seed(server, "alice", "India", 50);
 				GameRun topTen = GameRun.Start(ServerJob.SubmitAndShow, ServerJob.With(server.Settings(), Player));
