@@ -101,7 +101,6 @@ namespace android.content.pm
 
 	public class PackageInfo
 	{
-		public string packageName;
 		public int versionCode;
 	}
 
@@ -129,10 +128,10 @@ namespace android.content.pm
 		{
 			string installed = Environment.GetEnvironmentVariable("GAME_INSTALLED") ?? string.Empty;
 			if (packageName == mPackageName) {
-				return new PackageInfo { packageName = packageName, versionCode = mVersionCode };
+				return new PackageInfo { versionCode = mVersionCode };
 			}
 			if (Array.IndexOf(installed.Split(','), packageName) >= 0) {
-				return new PackageInfo { packageName = packageName, versionCode = 1 };
+				return new PackageInfo { versionCode = 1 };
 			}
 			throw new NameNotFoundException(packageName);
 		}
