@@ -12,13 +12,12 @@ namespace com.outsource.alerthandler
 {
 	public class UtilityHandler
 	{
-		private static android.app.Activity mActivity;
 		private static readonly List<string> mTags = new List<string>();
 		private static readonly List<string> mValues = new List<string>();
 
+		/// <summary>Binds the plug-in to the activity; this replacement needs nothing from it.</summary>
 		public static void SetInstance(android.app.Activity activity)
 		{
-			mActivity = activity;
 		}
 
 		public void FetchXmlAndParse(string url, android.app.Activity activity, AndroidJavaProxy callback, bool flag)
