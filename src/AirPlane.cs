@@ -40,6 +40,8 @@ public class AirPlane : PlanSuper
 	int mSignalDrawCounter;
 	int mWaitCounter;
 	int mCount;
+	int mParkingIndex;
+	int mFingerId;
 	float Scale;
 	int ListCount;
 	bool isPlaneTouch;
@@ -329,18 +331,15 @@ public class AirPlane : PlanSuper
 
 
 		
-			// index is reset to 0 every frame and only randomized on the frame the middle is
-			// reached, so afterwards the plane taxis to ParkingPalce[0].
-			int index = 0;
-	
 			// Within 10 px of the runway middle on both axes counts as arrived.
 			if (Mathf.Abs (GameModel.mVectorMiddleRunnwayPos [type].y -  mListPoint [0].y) < 10) {
 		
 				if (Mathf.Abs (GameModel.mVectorMiddleRunnwayPos [type].x - mListPoint [0].x) < 10) {
 			
 					isplanReachMiddleRunway = true;
+					mCount = 0;
 			
-					index = Random.Range (0, GameModel.ParkingPalce.Length);
+					mParkingIndex = Random.Range (0, GameModel.ParkingPalce.Length);
 			
 				}
 		
@@ -348,7 +347,7 @@ public class AirPlane : PlanSuper
 
 			if (isplanReachMiddleRunway) {
 			
-				MoveSourceToDestination (mListPoint [0], new Vector2 (GameModel.ParkingPalce [index].x, GameModel.ParkingPalce [index].y));
+				MoveSourceToDestination (mListPoint [0], new Vector2 (GameModel.ParkingPalce [mParkingIndex].x, GameModel.ParkingPalce [mParkingIndex].y));
 			
 				mRectPlanTouch = new Rect ((int)mListPoint [0].x - mTexturePlan.width / 4 - ScaleX (2.5f), (int)mListPoint [0].y - mTexturePlan.height / 4 - ScaleY (2.5f),
 					mTexturePlan.width / 2 + ScaleX (5), mTexturePlan.height / 2 + ScaleY (5));
@@ -356,11 +355,11 @@ public class AirPlane : PlanSuper
 				mRectDot = new Rect (mListPoint [0].x - ScaleX (25), mListPoint [0].y - mTexturePlan.height / 2 - ScaleY (3),
 					mTextureDot.width / 10, mTextureDot.height / 10);
 			
-				if (Mathf.Abs (GameModel.ParkingPalce [index].y -  mListPoint [0].y) < 10) {
+				if (Mathf.Abs (GameModel.ParkingPalce [mParkingIndex].y -  mListPoint [0].y) < 10) {
 			
 					// Once parked within 10 px, more than 10 further frames pass before the plane
 					// is flagged for removal.
-					if (Mathf.Abs (GameModel.ParkingPalce [index].x - mListPoint [0].x) < 10) {
+					if (Mathf.Abs (GameModel.ParkingPalce [mParkingIndex].x - mListPoint [0].x) < 10) {
 					
 						mCount++;
 						if (mCount > 10) {
@@ -397,7 +396,7 @@ public class AirPlane : PlanSuper
 	}
 
 	/// <summary>
-	/// Only the first touch's phase is tested while each touch supplies the position. Y is flipped
+	/// Each touch is tested with its own phase; a drag follows the finger that began it. Y is flipped
 	/// because touch origin is bottom-left and GUI origin is top-left.
 	/// </summary>
 	public override void HandlePlane ()
@@ -411,24 +410,20 @@ public class AirPlane : PlanSuper
 				float TouchPosX = mTouch.position.x;
 				float TouchPosY = Screen.height - mTouch.position.y;
 			
-				if (Input.GetTouch (0).phase == TouchPhase.Began) {
+				if (mTouch.phase == TouchPhase.Began) {
 				
 
 				
 					if (mRectPlanTouch.Contains (new Vector2 (TouchPosX, TouchPosY))) {
 					
-						// Touching a landing plane takes it off the runway so it can be redrawn.
-						if (isPlanlIsOnRunway) {
-						
-							isPlanlIsOnRunway = false;
-
-						}
+						// A landing plane keeps landing and takes no new path.
 						if (!isPlanlIsOnRunway) {
 						
 							start.x = TouchPosX;
 							start.y = TouchPosY;
 
 							isPlaneTouch = true;
+							mFingerId = mTouch.fingerId;
 							isFirst = false;
 							isDraw = false;
 
@@ -441,7 +436,7 @@ public class AirPlane : PlanSuper
 			
 			
 			
-				if (Input.GetTouch (0).phase == TouchPhase.Moved) {
+				if (mTouch.phase == TouchPhase.Moved && mTouch.fingerId == mFingerId) {
 				
 
 				
@@ -491,7 +486,7 @@ public class AirPlane : PlanSuper
 				}
 			
 			
-				if (Input.GetTouch (0).phase == TouchPhase.Ended) {
+				if (mTouch.phase == TouchPhase.Ended && mTouch.fingerId == mFingerId) {
 				
 				
 

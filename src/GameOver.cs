@@ -301,12 +301,12 @@ public class GameOver : MonoBehaviour
 		if (www.error == null) 
 		{
 			var FlagPageUrl = www.text;
-			_isFlagGet=false;
 			GetFlagTextureFromServer(FlagPageUrl);
 		} else 
 		{
 			Debug.Log("WWW Error: " + www.error);
 		}
+		www.Dispose();
 	} 
 	
 
@@ -325,6 +325,7 @@ public class GameOver : MonoBehaviour
 		}else {
 			Debug.Log("WWW Error: " + www.error);
 		}
+		www.Dispose();
 	}
 	public void GetAllNameScoreAndCountry(string str)
 	{
@@ -381,12 +382,12 @@ public class GameOver : MonoBehaviour
 				iscountry = false;
 				count++;
 			}
-			else if(isname==false && iscountry==false && charArray[count] != the && charArray[count] != '<' && charArray[count+1] != 'b' && charArray[count+2] !='r' && charArray[count+3] !='/' && charArray[count+4] != '>')
+			else if(isname==false && iscountry==false && charArray[count] != the && charArray[count] != '<')
 			{
 				ColorString += charArray[count];
 				count++;
 			}
-			else if(charArray[count]=='<' && charArray[count+1] == 'b' && charArray[count+2]=='r' && charArray[count+3]=='/' && charArray[count+4]=='>')
+			else if(charArray[count]=='<' && count+4 < charArray.Length && charArray[count+1] == 'b' && charArray[count+2]=='r' && charArray[count+3]=='/' && charArray[count+4]=='>')
 			{
 				_GlobalScore=ColorString;
 				ColorString=string.Empty;
@@ -394,6 +395,10 @@ public class GameOver : MonoBehaviour
 				iscountry = false;
 				count = count+5;
 				break;
+			}
+			else
+			{
+				count++;
 			}
 			
 		}
@@ -421,7 +426,7 @@ public class GameOver : MonoBehaviour
 	public string maxString12(string str)
 	{
 		if (str.Length > 12) {
-			return str.Substring (0, 13) + "..";
+			return str.Substring (0, 12) + "..";
 		}
 		return str;
 	}

@@ -841,6 +841,7 @@ public class GamePlay : MonoBehaviour
 			for (int i = 0; i < mListPlane.Count; i ++) {
 						if (mListPlane[i].isPlanStateRemovel) {
 							mListPlane.RemoveAt (i);
+							i--;
 							mGameScore++;
 							mStar++;
 							
@@ -867,9 +868,8 @@ public class GamePlay : MonoBehaviour
 			}
 			
 			
-			// Completion needs exact equality. The score rises by one per removal, so it passes
-			// through the target value.
-			if (mTargetScore == mGameScore && isTargetMode) {
+			// Completion needs the score at or past the target: two landings in one frame step past it.
+			if (mTargetScore <= mGameScore && isTargetMode) {
 				isGameComplete = true;
 				isStopUpdate = true;
 			}
@@ -1267,6 +1267,10 @@ public class GamePlay : MonoBehaviour
 			var unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			var currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			currentActivity.Call("startActivity", intentObject);
+			currentActivity.Dispose();
+			unity.Dispose();
+			intentObject.Dispose();
+			intentClass.Dispose();
 
 		}
 		mIsProcessing = false;
@@ -1274,7 +1278,7 @@ public class GamePlay : MonoBehaviour
 	}
 
 	private string subject = "Game for You";
-	private string body = "Hi! Please download exciting game for all. https://market://details?id=com.meltevo.airtrafficrush2";
+	private string body = "Hi! Please download exciting game for all. https://play.google.com/store/apps/details?id=com.meltevo.airtrafficrush2";
 
 		
 	

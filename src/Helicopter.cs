@@ -63,6 +63,7 @@ public class Helicopter : PlanSuper
 	int SpeedCount = 0;
 	
 	bool isPlaneTouch;
+	int mFingerId;
 	bool isNotDraw;
 	bool isFirst;
 	bool isDrawDot;
@@ -78,11 +79,12 @@ public class Helicopter : PlanSuper
 	private int mhelicopterDrawCounter = 0;
 	public Helicopter()
 	{
+		// Random.Range with int arguments excludes the upper bound, so the folder is always "1" or
+		// "2", one for all four frames.
+		int folder = UnityEngine.Random.Range(1, 3);
 		for (int i = 0; i < mTexturePlan.Length; i++)
 		{
-			// Random.Range with int arguments excludes the upper bound, so the folder is always
-			// "1" or "2", and each frame may come from a different folder.
-			mTexturePlan[i] = Resources.Load("HELICOPTER/" + UnityEngine.Random.Range(1, 3)+ "/" + (i + 1)) as Texture2D;
+			mTexturePlan[i] = Resources.Load("HELICOPTER/" + folder + "/" + (i + 1)) as Texture2D;
 		}
 		
 		mTextureDot = Resources.Load("fighters/dot") as Texture2D;
@@ -102,9 +104,9 @@ public class Helicopter : PlanSuper
 		mVectorRandomDest = StartRandomPos();
 		
 		double result = Mathf.Atan2(castPoint.x, castPoint.y);
-			// The first heading is stored in degrees, while MoveSourceToDestination and
-			// addPointBetweenGap store radians; it is replaced on the first wander step.
-			double angleResult = Mathf.Atan2(mVectorRandomDest.y - mListPoint[0].y, mVectorRandomDest.x - mListPoint[0].x) * 180 / (float)Math.PI;
+			// The first heading is in radians, as MoveSourceToDestination and addPointBetweenGap
+			// store them; it is replaced on the first wander step.
+			double angleResult = Mathf.Atan2(mVectorRandomDest.y - mListPoint[0].y, mVectorRandomDest.x - mListPoint[0].x);
            
             mListAngle.Add(angleResult);
 	}
@@ -195,9 +197,8 @@ public class Helicopter : PlanSuper
 				float x = touch.position.x;
 				// Touch y runs bottom-up, while GUI rects run top-down, so it is flipped.
 				float y = Screen.height - touch.position.y;
-				// Only the phase of the first touch is checked, so a second finger gets the phase
-				// of the first.
-				if (Input.GetTouch(0).phase == TouchPhase.Began)
+				// Each touch is checked with its own phase; a drag follows the finger that began it.
+				if (touch.phase == TouchPhase.Began)
 				{
 					if (mRectPlanTouch.Contains(new Vector2(x, y)))
 					{
@@ -213,6 +214,7 @@ public class Helicopter : PlanSuper
 							start.x = x;
 							start.y = y;
 							isPlaneTouch = true;
+							mFingerId = touch.fingerId;
 							indexToNotDraw = -1;						
 							isDrawDot = false;
 							isFirst = false;
@@ -226,7 +228,7 @@ public class Helicopter : PlanSuper
 				
 				if (isPlaneTouch)
 				{
-					if (Input.GetTouch(0).phase == TouchPhase.Moved)
+					if (touch.phase == TouchPhase.Moved && touch.fingerId == mFingerId)
 					{
 						if (isDrawDot == false)
 						{
@@ -268,7 +270,7 @@ public class Helicopter : PlanSuper
 				if (Input.touchCount > 0)
 				{
 					
-					if (Input.GetTouch(0).phase == TouchPhase.Ended)
+					if (touch.phase == TouchPhase.Ended && touch.fingerId == mFingerId)
 					{
 						isPlaneTouch = false;
 						

@@ -128,7 +128,7 @@ public class LevelComplete : MonoBehaviour
 						this.mButton[i].OnGui();
 					}
 					string name = this.FirstCharToUpper(this._GlobalName);
-					// maxString12 runs before maxString18, so the name is cut to 13 characters
+					// maxString12 runs before maxString18, so the name is cut to 12 characters
 					// plus "..", and the second cut never changes it.
 					name = this.maxString12(name);
 					string score = this._GlobalScore;
@@ -329,7 +329,7 @@ public class LevelComplete : MonoBehaviour
 		char separator = '#';
 		int index = 0;
 		// The name and country fields are read in turn; after the second '#', score characters are
-		// collected until the "<br/>" marker.
+		// collected until the "<br/>" marker; a further '#' or a lone '<' is skipped.
 		while (index < chars.Length)
 		{
 			if (chars[index] != separator && readingName)
@@ -372,12 +372,12 @@ public class LevelComplete : MonoBehaviour
 				readingCountry = false;
 				index++;
 			}
-			else if (!readingName && !readingCountry && chars[index] != separator && chars[index] != '<' && chars[index + 1] != 'b' && chars[index + 2] != 'r' && chars[index + 3] != '/' && chars[index + 4] != '>')
+			else if (!readingName && !readingCountry && chars[index] != separator && chars[index] != '<')
 			{
 				text += chars[index];
 				index++;
 			}
-			else if (chars[index] == '<' && chars[index + 1] == 'b' && chars[index + 2] == 'r' && chars[index + 3] == '/' && chars[index + 4] == '>')
+			else if (chars[index] == '<' && index + 4 < chars.Length && chars[index + 1] == 'b' && chars[index + 2] == 'r' && chars[index + 3] == '/' && chars[index + 4] == '>')
 			{
 				this._GlobalScore = text;
 				text = string.Empty;
@@ -385,6 +385,10 @@ public class LevelComplete : MonoBehaviour
 				readingCountry = false;
 				index += 5;
 				break;
+			}
+			else
+			{
+				index++;
 			}
 		}
 		// This flag is set even if no complete record was found; fields that were not parsed keep
@@ -413,9 +417,9 @@ public class LevelComplete : MonoBehaviour
 	{
 		if (str.Length > 12)
 		{
-			// Text longer than 12 characters keeps 13 characters plus "..", e.g. a 20-character
-			// name becomes 15 characters.
-			return str.Substring(0, 13) + "..";
+			// Text longer than 12 characters keeps 12 characters plus "..", e.g. a 20-character
+			// name becomes 14 characters.
+			return str.Substring(0, 12) + "..";
 		}
 		return str;
 	}
@@ -468,6 +472,10 @@ public class LevelComplete : MonoBehaviour
 			{
 				intentObject
 			});
+			currentActivity.Dispose();
+			unity.Dispose();
+			intentObject.Dispose();
+			intentClass.Dispose();
 		}
 		this.mIsProcessing = false;
 		yield break;
@@ -546,5 +554,5 @@ public class LevelComplete : MonoBehaviour
 
 	private string subject = "Game for You";
 
-	private string body = "Hi! Please download exciting game for all.https://market://details?id=com.gamestudio.airtrafficrush2";
+	private string body = "Hi! Please download exciting game for all. https://play.google.com/store/apps/details?id=com.gamestudio.airtrafficrush2";
 }

@@ -238,6 +238,10 @@ public class Menu : MonoBehaviour
 			{
 				intentObject
 			});
+			currentActivity.Dispose();
+			unity.Dispose();
+			intentObject.Dispose();
+			intentClass.Dispose();
 		}
 		this.mIsProcessing = false;
 		yield break;
@@ -302,7 +306,7 @@ public class Menu : MonoBehaviour
 
 	private string subject = "Game for You";
 
-	private string body = "Hi! Please download exciting game for all. https://market://details?id=com.gamestudio.airtrafficrush2";
+	private string body = "Hi! Please download exciting game for all. https://play.google.com/store/apps/details?id=com.gamestudio.airtrafficrush2";
 
 	private enum PageIndex
 	{

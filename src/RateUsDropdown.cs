@@ -73,6 +73,7 @@ public class RateUsDropDown : MonoBehaviour
 				
 				// A 10x10 opaque black texture, stretched over _mFullScreenRect in OnGUI so the
 				// scene behind the dialog is hidden.
+				Destroy (mBlackTexture);
 				mBlackTexture = new Texture2D (10, 10);
 				
 				for (int i = 0; i < 10; i++) {
@@ -182,6 +183,7 @@ public class RateUsDropDown : MonoBehaviour
 				_mSmileyArray[3] = new GuiButton ("rateus/smilely4", 252, _mBackgroundRect.y+135, BUTTON_SMILEY_4);
 				_mSmileyArray[4] = new GuiButton ("rateus/smilely5", 341, _mBackgroundRect.y+121, BUTTON_SMILEY_5);
 				
+				Destroy (mBlackTexture);
 				mBlackTexture = new Texture2D (10, 10);
 				
 				for (int i = 0; i < 10; i++) {

@@ -228,7 +228,7 @@ public class ScoreScene : MonoBehaviour
                     string country = FirstCharToUpper(mCountry[0]);
 
                     // maxString12 is applied a second time to a name it has already shortened.
-                    // Strings over 12 characters come out as 13 characters plus "..".
+                    // Strings over 12 characters come out as 12 characters plus "..".
                     GUI.Label(new Rect(ScaleX(182), ScaleY(321), ScaleX(200), ScaleY(60)), "<color=white> " + maxString12(name) + "</color>", FontScore);
                     GUI.Label(new Rect(ScaleX(182), ScaleY(354), ScaleX(200), ScaleY(60)), "<color=white> " + maxString12(country) + "</color>", FontScore);
                     GUI.Label(new Rect(ScaleX(182), ScaleY(386), ScaleX(200), ScaleY(60)), "<color=white> " + score + "</color>", FontScore);
@@ -508,6 +508,12 @@ public class ScoreScene : MonoBehaviour
         else
         {
             Debug.Log("WWW Error: " + www.error);
+            // A failed link skips this entry's flag, so the chain goes on to the next one.
+            if (mFlagIndex < 9)
+            {
+                mFlagIndex++;
+                _isFlagGet = false;
+            }
         }
     }
 
@@ -526,17 +532,17 @@ public class ScoreScene : MonoBehaviour
         {
 			// get flag thumbnail from server
             mFlagThumbnail[mFlagIndex] = www.texture;
-            // The index stops at 9, so after the tenth flag _isFlagGet stays true and no further
-            // request is made. A failed download also stops the chain at that entry.
-            if (mFlagIndex < 9)
-            {
-                mFlagIndex++;
-                _isFlagGet = false;
-            }
         }
         else
         {
             Debug.Log("WWW Error: " + www.error);
+        }
+        // The index stops at 9, so after the tenth flag _isFlagGet stays true and no further
+        // request is made. A failed download moves on to the next entry as well.
+        if (mFlagIndex < 9)
+        {
+            mFlagIndex++;
+            _isFlagGet = false;
         }
     }
 
@@ -571,7 +577,7 @@ public class ScoreScene : MonoBehaviour
     {
         if (str.Length > 12)
         {
-            return str.Substring(0, 13) + "..";
+            return str.Substring(0, 12) + "..";
         }
         return str;
     }

@@ -76,8 +76,9 @@ public class SoundPopup : MonoBehaviour {
 		
 		
 
-		// The network country ISO is read at startup and replaces the default "in".
-		AndroidJavaObject telephonyManager = new AndroidJavaObject( "android.telephony.TelephonyManager");
+		// The network country ISO is read at startup and replaces the default "in"; the telephony
+		// service comes from the activity, as it has no public constructor.
+		AndroidJavaObject telephonyManager = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getSystemService", "phone");
 		CountryCode = telephonyManager.Call<string>("getNetworkCountryIso");
 		AppName = ElnonorUtilityAndroid.GetGameName ();
 		AppName = AppName.Replace (" ", "_");
@@ -246,6 +247,9 @@ public class SoundPopup : MonoBehaviour {
 				GameModel._isSoundEnabled = false ;
 				_GifLoader.StopElnonorGifLoader();
 				GameModel._GameScene = GameModel.GameScene.Menu;
+				if (mSoundPopupExit != null) {
+					mSoundPopupExit ();			
+				}
 			}
 			
 		}	

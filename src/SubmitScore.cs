@@ -30,6 +30,7 @@ public class SubmitScore : MonoBehaviour
 	private Rect _RectAlertPopup;
 	private bool _isCountryListShowing=false;
 	private bool _isAlerShowing=false;
+	private bool _isSubmitting=false;
 	private int _ScreenWidth;
 	private int _ScreenHeight;
 	
@@ -184,8 +185,9 @@ public class SubmitScore : MonoBehaviour
 			_isCountryListShowing=true;
 			break;
 		case BUTTON_ID_SUBMIT:
-		    if (!String.IsNullOrEmpty(mPlayerName) && (mPlayerName.CompareTo("Not Found") != 0))
+		    if (!_isSubmitting && !String.IsNullOrEmpty(mPlayerName) && (mPlayerName.CompareTo("Not Found") != 0))
 		   	{
+				_isSubmitting=true;
 				// now we need to put the data to the specified webpage
 				string tempName = mPlayerName.Replace(' ', '_');
 				string tempCountry = mCountryName.Replace(' ', '_');
@@ -251,23 +253,28 @@ public class SubmitScore : MonoBehaviour
 		
 		network="Inside waitForRequest  4";
 		_isAlerShowing=true;
+		_isSubmitting=false;
 	} 
 	
 	/// <summary>
-	/// Starts from the failure text; null input keeps it. Otherwise the reply has five trailing
-	/// characters stripped, then splits on '#' into name, country, score and rank, and needs at
-	/// least four fields and a numeric rank.
+	/// Starts from the failure text; null input keeps it, as does a reply without four fields and a
+	/// numeric rank. Otherwise the reply has five trailing characters stripped, then splits on '#'
+	/// into name, country, score and rank.
 	/// </summary>
 	private void ShowingMsg(string str)
 	{
 		string titleText="Connection failure";
 		this._AlertMessege = "Unable to establish \nconnection. Please try again!";
 		   
-		 if (str!=null)
+		 if (str!=null && str.Length >= 5)
 			{
 				
 				str=str.Remove(str.Length - 5, 5);
 				string[] msgArry=str.Split('#');
+				if (msgArry.Length < 4)
+				{
+					return;
+				}
 				string mName = msgArry[0];
 				
 				string mCountry = msgArry[1];
@@ -275,7 +282,11 @@ public class SubmitScore : MonoBehaviour
 				string mRank = msgArry[3];
 				
 				Debug.Log("mName"+mName+"mCountry"+mCountry+"mScore"+mScore+"mRank"+mRank);
-				int rank=int.Parse(mRank);
+				int rank;
+				if (!int.TryParse(mRank, out rank))
+				{
+					return;
+				}
 				
 				// Rank 1 means this player leads; rank 0 means another player leads and their name
 				// and score are shown; any other rank is treated as top ten.
@@ -320,13 +331,13 @@ public class SubmitScore : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Past 12 characters keeps 13 plus "..", e.g. a 20-character name shows as 15 characters.
+	/// Past 12 characters keeps 12 plus "..", e.g. a 20-character name shows as 14 characters.
 	/// </summary>
 	private string maxString12(string str)
 	{
 		if(str.Length>12)
 		{			
-			return str.Substring(0,13)+String.Empty+"..";
+			return str.Substring(0,12)+String.Empty+"..";
 		}
 		return str;
 	}
@@ -334,7 +345,7 @@ public class SubmitScore : MonoBehaviour
 	{
 		if(str.Length>13)
 		{			
-			return str.Substring(0,14)+String.Empty+"..";
+			return str.Substring(0,13)+String.Empty+"..";
 		}
 		return str;
 	}
@@ -545,6 +556,7 @@ public class SubmitScore : MonoBehaviour
 	    {
 	    	Debug.Log("WWW Error: "+ www.error);
 	    }    
+		www.Dispose();
 	}
 	
 	private void GetFlagTextureFromServer(string str)
@@ -571,6 +583,7 @@ public class SubmitScore : MonoBehaviour
 	    {
 	    	Debug.Log("WWW Error: "+ www.error);
 	    }    
+		www.Dispose();
 	}
 	
 	private void GetCountryNameFromSever()
@@ -599,6 +612,7 @@ public class SubmitScore : MonoBehaviour
 	    {
 	    	Debug.Log("WWW Error: "+ www.error);
 	    }    
+		www.Dispose();
 	}
 	
 	 /// <summary>

@@ -24,16 +24,19 @@ public class XmlParser : MonoBehaviour
 		AndroidJavaClass jc=new AndroidJavaClass("com.outsource.alerthandler.UtilityHandler");	
 		AndroidJavaObject javaObj= new AndroidJavaObject("com.outsource.alerthandler.UtilityHandler"); 
 		AndroidJavaObject javaArray = javaObj.Call<AndroidJavaObject>("getTagArray");
-		// The raw JNI handle is used as a zero test for a missing array; it is not the element
-		// count.
-		int arrayLength = javaArray.GetRawObject().ToInt32();
+		// The raw JNI handle (64 bits on some devices) is used as a zero test for a missing
+		// array; it is not the element count. A null array counts as missing.
+		long arrayLength = javaArray == null ? 0 : javaArray.GetRawObject().ToInt64();
 		if (arrayLength != 0){
 			string[] sarray = AndroidJNIHelper.ConvertFromJNIArray<string[]>(javaArray.GetRawObject());
 			foreach(string myString in sarray){
 				output.Add(myString);
 			}
 		}
-		javaArray.Dispose();
+		if (javaArray != null){
+			javaArray.Dispose();
+		}
+		javaObj.Dispose();
 		jc.Dispose();
 		return output;
 	}
@@ -43,14 +46,17 @@ public class XmlParser : MonoBehaviour
 		AndroidJavaClass jc=new AndroidJavaClass("com.outsource.alerthandler.UtilityHandler");	
 		AndroidJavaObject javaObj= new AndroidJavaObject("com.outsource.alerthandler.UtilityHandler");
 		AndroidJavaObject javaArray = javaObj.Call<AndroidJavaObject>("getValueArray");
-		int arrayLength = javaArray.GetRawObject().ToInt32();
+		long arrayLength = javaArray == null ? 0 : javaArray.GetRawObject().ToInt64();
 		if (arrayLength != 0){
 			string[] sarray = AndroidJNIHelper.ConvertFromJNIArray<string[]>(javaArray.GetRawObject());
 			foreach(string myString in sarray){
 				output.Add(myString);
 			}
 		}
-		javaArray.Dispose();
+		if (javaArray != null){
+			javaArray.Dispose();
+		}
+		javaObj.Dispose();
 		jc.Dispose();
 		return output;
 	}
@@ -77,6 +83,7 @@ public class XmlParser : MonoBehaviour
 		// Results come back through XMlParsingCallback on the native side; the final false is
 		// passed straight to FetchXmlAndParse.
 		javaObj.Call("FetchXmlAndParse", aUrl, jo,new XMlParsingCallback (),false);
+		javaObj.Dispose();
 	}
 	
 	 class XMlParsingCallback : AndroidJavaProxy {

@@ -96,7 +96,7 @@ public class ZneGifLoader : MonoBehaviour
 		XmlParser.GetInstance().mParsingFailed +=new XmlParser.XmlParsingFailed(XmlParsingFailed);
 		string countryName = string.Empty;
 		try{
-			AndroidJavaObject telephonyManager = new AndroidJavaObject("android.telephony.TelephonyManager");
+			AndroidJavaObject telephonyManager = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getSystemService", "phone");
 			countryName = telephonyManager.Call<string>("getNetworkCountryIso");
 		}catch(Exception e){
 		}
@@ -213,6 +213,7 @@ public class ZneGifLoader : MonoBehaviour
 				int halfWidth = _mTextureBanner.width / 2;
 				int halfheight = _mTextureBanner.height;
 
+				Destroy (_mLoadedTexture1);
 				_mLoadedTexture1 = new Texture2D (halfWidth , halfheight);
 				for (int x=0; x<halfWidth; x++) {
 					for (int y=0; y<halfheight; y++) {
@@ -220,10 +221,11 @@ public class ZneGifLoader : MonoBehaviour
 					}
 				}
 
+				Destroy (_mLoadedTexture2);
 				_mLoadedTexture2 = new Texture2D (halfWidth , halfheight);
-				for (int i=halfWidth; i<_mTextureBanner.width; i++) {
+				for (int i=halfWidth; i<halfWidth * 2; i++) {
 					for (int y=0; y<halfheight; y++) {
-						_mLoadedTexture2.SetPixel (i, y , _mTextureBanner.GetPixel (i, y));
+						_mLoadedTexture2.SetPixel (i - halfWidth, y , _mTextureBanner.GetPixel (i, y));
 					}
 				}
 				_mLoadedTexture2.Apply();
@@ -234,6 +236,7 @@ public class ZneGifLoader : MonoBehaviour
 	}
 	
 	private IEnumerator DownloadStaticTexture(WWW www){
+		Destroy (_mTextureBanner);
 		_mTextureBanner = null;
 		if(mIsTexuterLoaded != 2){
 			mIsTexuterLoaded = 1;
@@ -249,6 +252,8 @@ public class ZneGifLoader : MonoBehaviour
 				mSecondFrameDuration = mAdsDetailsArray[mSelectedIndex].mFrame2Duration;
 				mIsTexuterLoaded = 0;
 				_mIsTextureLoaded =false;
+			}else{
+				_mIsTextureLoaded =false;
 			}
 		}catch{
 			_mIsTextureLoaded =false;
@@ -259,9 +264,8 @@ public class ZneGifLoader : MonoBehaviour
 	
 
 	private float GetFloat(string stringValue,float defaultValue){
-		float FloatValue = defaultValue;
-		float.TryParse(stringValue,out FloatValue);
-		return FloatValue;
+		float FloatValue;
+		return float.TryParse(stringValue,out FloatValue) ? FloatValue : defaultValue;
 	}
 	
 	private int GetInt(string stringValue,int defaultValue){

@@ -1,7 +1,8 @@
 // Stand-in for the Android device, which is not here: the Java classes the scripts reach through
 // Unity's Android bridge, each under its Java name. This app's identity is set by Program; packages
 // that the setting GAME_INSTALLED lists (comma separated) count as installed; the setting
-// GAME_COUNTRY is the network's country code. startActivity prints the intent as a `share` line.
+// GAME_COUNTRY is the network's country code, from the telephony service that getSystemService("phone")
+// gives (it has no public constructor). startActivity prints the intent as a `share` line.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -40,6 +41,12 @@ namespace android.app
 		public android.content.pm.ApplicationInfo getApplicationInfo()
 		{
 			return new android.content.pm.ApplicationInfo(mPackageName);
+		}
+
+		/// <summary>"phone" (Context.TELEPHONY_SERVICE) is the only service the scripts ask for.</summary>
+		public object getSystemService(string name)
+		{
+			return name == "phone" ? new android.telephony.TelephonyManager() : null;
 		}
 
 		public void startActivity(android.content.Intent intent)
@@ -147,6 +154,10 @@ namespace android.telephony
 {
 	public class TelephonyManager
 	{
+		internal TelephonyManager()
+		{
+		}
+
 		public string getNetworkCountryIso()
 		{
 			return Environment.GetEnvironmentVariable("GAME_COUNTRY") ?? string.Empty;

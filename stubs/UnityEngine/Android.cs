@@ -92,6 +92,10 @@ namespace UnityEngine
 			{
 				throw new AndroidJavaException(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
 			}
+			catch (MissingMethodException e)
+			{
+				throw new AndroidJavaException("java.lang.NoSuchMethodError: " + e.Message);
+			}
 		}
 
 		static object[] Unwrap(object[] args)

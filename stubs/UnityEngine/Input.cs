@@ -21,6 +21,7 @@ namespace UnityEngine
 		public Vector2 deltaPosition;
 		public float deltaTime;
 		public TouchPhase phase;
+		public int fingerId;
 	}
 
 	public static class Input

@@ -16,6 +16,11 @@ namespace UnityEngine
 	{
 		public string name = string.Empty;
 
+		/// <summary>Releases a texture the scripts made; its pixels are managed memory here.</summary>
+		public static void Destroy(Object obj)
+		{
+		}
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;

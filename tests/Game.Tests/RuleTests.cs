@@ -64,7 +64,7 @@ namespace Game.Tests
 				GameRun over = GameRun.Start(ScreenTests.Crash + "screen", ScreenTests.Prefs("LocalHighScore\t" + best[0] + "\n"));
 				Assert.True(over.Has("label <color=white>    Best : " + best[1] + "</color>"), over.ToString());
 				Dictionary<string, string> settings = ScreenTests.Prefs("LocalHighScore\t" + best[0] + "\n");
-				settings["GAME_SEED"] = "9";
+				settings["GAME_SEED"] = "3";
 				GameRun complete = GameRun.Start(ScreenTests.TimerOneMinute, settings);
 				Assert.True(complete.Has("label <color=white>Best      : " + best[1] + "</color>"), complete.ToString());
 			}

@@ -15,7 +15,7 @@ namespace Game.Tests
 		const string ToLevel1 = ToMenu + "tap 600 140; wait 0.1; tap 140 160; wait 1; ";
 		const string Classic = ToLevel1 + "tap 400 140; ";
 		internal const string Crash = Classic + "wait 10; drag 110 81 480 60; drag 816 70 480 60; wait 10; screen; wait 3; ";
-		// Seed 9 (GAME_SEED): no crash within the minute.
+		// Seed 3 (GAME_SEED): no crash within the minute.
 		internal const string TimerOneMinute = ToLevel1 + "tap 400 335; wait 1; tap 370 110; wait 64; screen; ";
 
 		/// <summary>Settings with a prefs file holding the given lines, as a device keeps them.</summary>
@@ -113,9 +113,9 @@ namespace Game.Tests
 		[Fact]
 		public void SettingsStoreModeAndTheChosenNumberOfAircraftCapsTheGame()
 		{
-			// Seed 9: with the default cap of 7, a seventh aircraft comes at about 53 s, before any crash.
+			// Seed 3: with the default cap of 7, a seventh aircraft comes at about 53 s, before any crash.
 			Dictionary<string, string> settings = Prefs("");
-			settings["GAME_SEED"] = "9";
+			settings["GAME_SEED"] = "3";
 			GameRun run = GameRun.Start(Classic + "wait 1; tap 760 40; wait 0.1; screen; tap 399 130; " + string.Concat(Enumerable.Repeat("wait 1; screen; ", 60)), settings);
 			Assert.True(run.Has("texture GameScreen/setting/1a 339,100,120,60"), run.ToString());
 			List<int> aircraft = new List<int>();
@@ -178,7 +178,7 @@ namespace Game.Tests
 					await http.GetStringAsync(server.Address + "/score/TopTenScore.aspx?Gamecode=AirTrafficRush2_U_Android&Name=Ann&Country=France&Score=40");
 				foreach (string button in new[] { "613 177", "613 252" }) {
 					Dictionary<string, string> settings = Prefs("", server.Settings());
-					settings["GAME_SEED"] = "9";
+					settings["GAME_SEED"] = "3";
 					GameRun run = GameRun.Start(TimerOneMinute + "tap 613 322; wait 0.1; tap " + button + "; wait 0.1", settings);
 					int complete = run.IndexOf("scene LevelComplete");
 					foreach (string label in new[] { "White>Name     : Ann", "White>Country : France", "White>Score    : 40", "white>Current : 000", "white>Best      : 000" })

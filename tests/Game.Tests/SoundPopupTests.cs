@@ -27,8 +27,8 @@ namespace Game.Tests
 			Assert.False(no.Has("play menu"), no.ToString());
 
 			GameRun escape = GameRun.Start(ToPopup + "key escape; wait 0.2; screen");
-			Assert.True(escape.Has("texture Menu/bg"), escape.ToString());
-			Assert.False(escape.Has("play menu") || escape.Has("banner top shown"), escape.ToString());
+			Assert.True(escape.Has("texture Menu/bg") && escape.Has("banner top shown"), escape.ToString());
+			Assert.False(escape.Has("play menu"), escape.ToString());
 		}
 
 		[Fact]
