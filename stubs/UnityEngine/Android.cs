@@ -139,6 +139,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Type> mClasses = new Dictionary<string, Type>();
 		static readonly List<object> mHandles = new List<object>();
+		const long HandleBase = 0x100000000L;
 
 		internal static Type FindClass(string className)
 		{
@@ -158,18 +159,18 @@ namespace UnityEngine
 			return type;
 		}
 
-		/// <summary>A raw reference: a non-zero handle for an object, zero for null.</summary>
+		/// <summary>A raw reference: zero for null, else a handle above 32 bits, as on a 64-bit device.</summary>
 		internal static IntPtr Handle(object value)
 		{
 			if (value == null)
 				return IntPtr.Zero;
 			mHandles.Add(value);
-			return new IntPtr(mHandles.Count);
+			return new IntPtr(HandleBase + mHandles.Count);
 		}
 
 		public static ArrayType ConvertFromJNIArray<ArrayType>(IntPtr array)
 		{
-			return array == IntPtr.Zero ? default(ArrayType) : (ArrayType)mHandles[array.ToInt32() - 1];
+			return array == IntPtr.Zero ? default(ArrayType) : (ArrayType)mHandles[(int)(array.ToInt64() - HandleBase) - 1];
 		}
 	}
 }

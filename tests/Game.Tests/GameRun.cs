@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Threading;
 
 namespace Game.Tests
 {
@@ -105,6 +108,64 @@ namespace Game.Tests
 			mProcess.Kill();
 			mProcess.WaitForExit();
 			mProcess.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// A server on this machine in front of another: it keeps each request's path and query, answers
+	/// those that aAnswer gives a status and body for, and passes the others on to aTarget.
+	/// </summary>
+	public sealed class FrontServer : IDisposable
+	{
+		private readonly HttpListener mListener = new HttpListener();
+		private readonly HttpClient mClient = new HttpClient();
+		public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
+		public readonly string Address;
+
+		public FrontServer(string aTarget, Func<string, (int, string)?> aAnswer = null)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			Address = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			mListener.Prefixes.Add(Address + "/");
+			mListener.Start();
+			new Thread(() => {
+				while (mListener.IsListening) {
+					HttpListenerContext context;
+					try {
+						context = mListener.GetContext();
+					} catch (HttpListenerException) {
+						return;
+					}
+					string url = context.Request.RawUrl;
+					Requests.Enqueue(url);
+					(int, string)? answer = aAnswer == null ? null : aAnswer(url);
+					byte[] body;
+					if (answer == null) {
+						using (HttpResponseMessage response = mClient.GetAsync(aTarget + url).Result) {
+							context.Response.StatusCode = (int)response.StatusCode;
+							body = response.Content.ReadAsByteArrayAsync().Result;
+						}
+					} else {
+						context.Response.StatusCode = answer.Value.Item1;
+						body = System.Text.Encoding.UTF8.GetBytes(answer.Value.Item2);
+					}
+					context.Response.OutputStream.Write(body, 0, body.Length);
+					context.Response.Close();
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		public Dictionary<string, string> Settings()
+		{
+			return new Dictionary<string, string> { { "GAME_SERVER", Address } };
+		}
+
+		public void Dispose()
+		{
+			mListener.Close();
+			mClient.Dispose();
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -39,7 +40,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ScoreListParsingTurnsUnderscoresIntoSpacesAndKeepsTenEntries()
+		public async Task ScoreListParsingTurnsUnderscoresIntoSpacesAndKeepsTenEntries()
 		{
 			ScoreScene list = new ScoreScene();
 			list.GetAllNameScoreAndCountry("a_b#c_d#12<br/>e#f#3<br/>");
@@ -54,6 +55,13 @@ namespace Game.Tests
 			foreach (MonoBehaviour screen in new MonoBehaviour[] { new GameOver(), new LevelComplete() }) {
 				screen.GetType().GetMethod("GetAllNameScoreAndCountry").Invoke(screen, new object[] { "a_b#c_d#12<br/>e#f#3<br/>" });
 				Assert.Equal(new object[] { "a b", "c d", "12" }, new[] { Field(screen, "_GlobalName"), Field(screen, "_GlobalCountry"), Field(screen, "_GlobalScore") });
+				// A reply cut before "<br/>", or with a further '#' or a lone '<', is read without a throw or a hang.
+				foreach (string reply in new[] { "e#f#3", "e#f#4#0<br/>", "e#f#4<0<br/>" }) {
+					Task parse = Task.Run(() => screen.GetType().GetMethod("GetAllNameScoreAndCountry").Invoke(screen, new object[] { reply }));
+					Assert.Same(parse, await Task.WhenAny(parse, Task.Delay(2000)));
+					await parse;
+				}
+				Assert.Equal(new object[] { "e", "f", "40" }, new[] { Field(screen, "_GlobalName"), Field(screen, "_GlobalCountry"), Field(screen, "_GlobalScore") });
 			}
 		}
 

@@ -184,7 +184,7 @@ namespace Game.Tests
 					foreach (string label in new[] { "White>Name     : Ann", "White>Country : France", "White>Score    : 40", "white>Current : 000", "white>Best      : 000" })
 						Assert.True(complete > 0 && run.IndexOf("label <color=" + label + "</color>", complete) > 0, label + "\n" + run);
 					int share = run.IndexOf("share android.intent.action.SEND text/plain", complete);
-					Assert.True(share > 0 && run.Lines[share].Contains("com.gamestudio.airtrafficrush2"), run.ToString());
+					Assert.True(share > 0 && run.Lines[share].EndsWith("all. https://play.google.com/store/apps/details?id=com.gamestudio.airtrafficrush2"), run.ToString());
 					Assert.True(run.IndexOf("scene GamePlay", share) > share, run.ToString());
 					Assert.Contains("Target\t3", Stored(settings));
 				}

@@ -67,6 +67,16 @@ namespace Game.Tests
 				shown = ServerJob.TexturesAt(second, Picture);
 				Assert.EndsWith("(180x150)", shown[0]);
 				Assert.EndsWith("(200x150)", shown[1]);
+
+				// The list is asked for with the network's country; a page whose picture fails leaves
+				// the arrows working.
+				using (FrontServer front = new FrontServer(server.Address, url => url == "/promotion/images/promo2.png" ? (404, "") : null)) {
+					Dictionary<string, string> settings = front.Settings();
+					settings["GAME_COUNTRY"] = "ca";
+					GameRun failed = GameRun.Start("wait 3.5; tap 610 400; wait 0.5; tap 610 400; wait 0.5; screen", settings);
+					Assert.EndsWith("(160x150)", ServerJob.TexturesAt(failed, Picture).Last());
+					Assert.Contains("/promotion/promotion.php?ccode=ca", front.Requests);
+				}
 			}
 		}
 
@@ -152,9 +162,10 @@ namespace Game.Tests
 		[Fact]
 		public void ShowsTheLeaderAndScoresKeepsTheBestAddsStarsAndReplays()
 		{
-			using (ServerRun server = new ServerRun()) {
+			using (ServerRun server = new ServerRun())
+			using (FrontServer front = new FrontServer(server.Address)) {
 				ServerJob.Seed(server, "alice", "India", 50);
-				Dictionary<string, string> prefs = ServerJob.With(server.Settings(), "star\t3\nLocalHighScore\t5\n");
+				Dictionary<string, string> prefs = ServerJob.With(front.Settings(), "star\t3\nLocalHighScore\t5\n");
 				GameRun run = GameRun.Start(ServerJob.ToMenu + "tap 600 140; wait 0.1; tap 140 160; wait 1; tap 400 140; wait 6; drag 107 15 580 300; wait 30; "
 					+ "drag 198 364 400 200; drag 413 5 400 200; wait 15; screen; tap 600 250; wait 0.1", prefs);
 				string[] expected = {
@@ -164,6 +175,8 @@ namespace Game.Tests
 				foreach (string line in expected)
 					Assert.True(run.Has(line), line + "\n" + run);
 				Assert.Matches(@"^new#\d+\(84x84\)$", ServerJob.TexturesAt(run, "185,85,84,84")[0]);
+				// The leader's flag is asked for once, not again after each answer.
+				Assert.Single(front.Requests, r => r.StartsWith("/CountryFlag/Getflag.aspx?country=India"));
 				Assert.Matches(@"^new#\d+\(\d+x150\)$", ServerJob.TexturesAt(run, "300,100,200,100")[0]);
 				Assert.True(run.IndexOf("scene GamePlay", run.IndexOf("scene GameOver")) > 0, run.ToString());
 				string stored = ServerJob.Prefs(prefs);
@@ -222,6 +235,12 @@ namespace Game.Tests
 					ServerJob.Seed(server, "p" + i, "India", 9);
 				GameRun other = GameRun.Start(ServerJob.SubmitAndShow, ServerJob.With(server.Settings(), Player));
 				Assert.True(other.Has(Alert + "Hello! \\nBob ,\\nAlice from India\\nhas highest score 50.\\nNow its your turn :)"), other.ToString());
+
+				// A reply without the four fields shows the failure too.
+				using (FrontServer front = new FrontServer(server.Address, url => url.Contains("&Name=") ? (200, "7<br/>") : null)) {
+					GameRun cut = GameRun.Start(ServerJob.SubmitAndShow, ServerJob.With(front.Settings(), Player));
+					Assert.True(cut.Has(Alert + "Unable to establish \\nconnection. Please try again!"), cut.ToString());
+				}
 			}
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();

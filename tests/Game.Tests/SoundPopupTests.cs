@@ -64,7 +64,7 @@ namespace Game.Tests
 		public void ShareOnTheMenuSendsTheTextIntent()
 		{
 			GameRun run = GameRun.Start(ToPopup + Yes + "tap 748 440; wait 0.1");
-			Assert.True(run.Has("share android.intent.action.SEND text/plain android.intent.extra.TITLE=Share Via | android.intent.extra.SUBJECT=Game for You | android.intent.extra.TEXT=Hi!"), run.ToString());
+			Assert.True(run.Has("share android.intent.action.SEND text/plain android.intent.extra.TITLE=Share Via | android.intent.extra.SUBJECT=Game for You | android.intent.extra.TEXT=Hi! Please download exciting game for all. https://play.google.com/store/apps/details?id=com.gamestudio.airtrafficrush2"), run.ToString());
 		}
 	}
 }
