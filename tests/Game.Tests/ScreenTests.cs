@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -12,8 +14,8 @@ namespace Game.Tests
 	public class ScreenTests
 	{
 		const string ToMenu = "wait 3.1; tap 300 425; wait 0.2; ";
-		const string ToLevel1 = ToMenu + "tap 600 140; wait 0.1; tap 140 160; wait 1; ";
-		const string Classic = ToLevel1 + "tap 400 140; ";
+		internal const string ToLevel1 = ToMenu + "tap 600 140; wait 0.1; tap 140 160; wait 1; ";
+		internal const string Classic = ToLevel1 + "tap 400 140; ";
 		internal const string Crash = Classic + "wait 10; drag 110 81 480 60; drag 816 70 480 60; wait 10; screen; wait 3; ";
 		// Seed 3 (GAME_SEED): no crash within the minute.
 		internal const string TimerOneMinute = ToLevel1 + "tap 400 335; wait 1; tap 370 110; wait 64; screen; ";
@@ -73,7 +75,7 @@ namespace Game.Tests
 		{
 			Dictionary<string, string> prefs = Prefs("");
 			GameRun run = GameRun.Start(Classic + "wait 6; drag 107 15 580 300; wait 35; screen", prefs);
-			Assert.True(run.Has("play landing") && run.Has("label <color=white>001</color>"), run.ToString());
+			Assert.True(run.Has("play landing") && run.Has("label <color=white>001</color>") && !run.Has("error"), run.ToString());
 			Assert.Contains("UnLockStar\t1", Stored(prefs));
 		}
 
@@ -189,6 +191,72 @@ namespace Game.Tests
 					Assert.Contains("Target\t3", Stored(settings));
 				}
 			}
+		}
+	}
+
+	/// <summary>Flying where the input commands cannot reach: two fingers at once, two landings in one frame.</summary>
+	[Collection("InProcess")]
+	public class FlyingInProcessTests
+	{
+		/// <summary>Runs the commands in this process and gives the playing screen's aircraft list.</summary>
+		static List<PlanSuper> Play(string aInput)
+		{
+			// PlayerPrefs last for the test process here: rated, so no rate-us step comes in the way.
+			PlayerPrefs.SetInt("RatedApp", 1);
+			Program.Run(new StringReader(aInput.Replace("; ", "\n")), new StringWriter());
+			List<GameObject> objects = (List<GameObject>)typeof(Engine).GetField("mObjects", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			GamePlay game = objects.Select(o => o.GetComponent<GamePlay>()).Single(g => g != null);
+			// No other aircraft comes in while the test's own fly.
+			typeof(GamePlay).GetField("maxPlane", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, 0);
+			return (List<PlanSuper>)typeof(GamePlay).GetField("mListPlane", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game);
+		}
+
+		static UnityEngine.Touch Finger(int aId, TouchPhase aPhase, float aX, float aY)
+		{
+			return new UnityEngine.Touch { fingerId = aId, phase = aPhase, position = new Vector2(aX, Screen.height - aY), deltaTime = Engine.FrameTime };
+		}
+
+		static void Frame(params UnityEngine.Touch[] aTouches)
+		{
+			Engine.SetInput(aTouches, null);
+			Engine.Frame();
+		}
+
+		[Fact]
+		public void AHelicopterDraggedToTheHelipadLandsWhileASecondFingerMovesAndLifts()
+		{
+			List<PlanSuper> aircraft = Play(ScreenTests.Classic + "wait 1");
+			Helicopter helicopter = new Helicopter();
+			aircraft.Clear();
+			aircraft.Add(helicopter);
+			for (int i = 0; i < 900 && !new Rect(100, 100, 600, 280).Contains(helicopter.mRectPlanTouch.center); i++)
+				Frame();
+			Vector2 from = helicopter.mRectPlanTouch.center, to = GameModel.mRectPathHeliCopter[0].center;
+			Frame(Finger(0, TouchPhase.Began, from.x, from.y), Finger(1, TouchPhase.Began, 700, 400));
+			for (int i = 1; i <= 30; i++) {
+				UnityEngine.Touch drag = Finger(0, TouchPhase.Moved, from.x + (to.x - from.x) * i / 30, from.y + (to.y - from.y) * i / 30);
+				if (i <= 15)
+					Frame(drag, Finger(1, i < 15 ? TouchPhase.Moved : TouchPhase.Ended, 700 - i * 10, 400));
+				else
+					Frame(drag);
+			}
+			Frame(Finger(0, TouchPhase.Ended, to.x, to.y));
+			for (int i = 0; i < 300 && GamePlay.mGameScore == 0; i++)
+				Frame();
+			Assert.Equal(1, GamePlay.mGameScore);
+		}
+
+		[Fact]
+		public void TwoLandingsInOneFrameReachTheTarget()
+		{
+			PlayerPrefs.SetInt("Target", 1);
+			List<PlanSuper> aircraft = Play(ScreenTests.ToLevel1 + "tap 400 240; wait 1.5; tap 406 358; wait 1.5");
+			aircraft.Add(new AirPlane(0));
+			GamePlay.mGameScore = 4;
+			aircraft[0].isPlanStateRemovel = aircraft[1].isPlanStateRemovel = true;
+			for (int i = 0; i < 300 && PlayerPrefs.GetInt("Target") == 1; i++)
+				Frame();
+			Assert.Equal(2, PlayerPrefs.GetInt("Target"));
 		}
 	}
 }
