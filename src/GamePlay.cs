@@ -60,7 +60,7 @@ public class GamePlay : MonoBehaviour
 	
 	
 	
-	private int mDrawScor;
+	private int mDrawScore;
 	public static int mGameScore=0;
 	public static int mBoundaryNo;
 	private AudioPlayer mBoomSound;
@@ -69,7 +69,7 @@ public class GamePlay : MonoBehaviour
 	
 	private GuiButton mStoryButton;
 	private GuiButton mButtonTargetMode;
-	private GuiButton mButtonUnlimetedMode;
+	private GuiButton mButtonUnlimitedMode;
 	private GuiButton mButtonTimerMode;
 	private GuiButton mButtonOK; 
 	private GuiButton mButtonSpeed;
@@ -130,7 +130,7 @@ public class GamePlay : MonoBehaviour
 	private bool isGameComplete;
 	private bool isMoveStart;
 	private bool isTargetMode;
-	private bool isMoovStartTarget;
+	private bool isMoveStartTarget;
 	private bool isTimerMode;
 	private bool isGameBoomSound;
 	private bool isPlay;
@@ -190,7 +190,7 @@ public class GamePlay : MonoBehaviour
 		 
 
 		mGameScore=0;
-		mDrawScor=0;
+		mDrawScore=0;
 		GameModel.getLevelCriteria (SelectBG.mSelectScreen);
 		// Both the selected screen and the previous index are queried. The second call runs last.
 		GameModel.getLevelCriteria (SelectBG.mSelectScreen - 1);
@@ -270,36 +270,36 @@ public class GamePlay : MonoBehaviour
 		mButtonSoundOff.ButtonPressedEvent+= Sound_Button_Event;
 		
 		
-		mButtonTargetMode = new GuiButton("GameScreen/target",0,0, 2);
-		mButtonUnlimetedMode = new GuiButton("GameScreen/unlimited",0,0, 1);
-		mButtonTimerMode = new GuiButton("GameScreen/timer",0,0, 3);
+		mButtonTargetMode = new GuiButton("GameScreen/target",0,0, TARGET);
+		mButtonUnlimitedMode = new GuiButton("GameScreen/unlimited",0,0, CLASSIC);
+		mButtonTimerMode = new GuiButton("GameScreen/timer",0,0, TIMER);
 		
 		
 		
 		mButtonTargetMode.X = mRectMode.x+ (mRectMode.width-mButtonTargetMode.Width)/2;
 		mButtonTargetMode.Y = mRectMode.y+ ScaleY (124);
 		
-		mButtonUnlimetedMode.X = mRectMode.x + (mRectMode.width-mButtonTargetMode.Width)/2;
-		mButtonUnlimetedMode.Y = mRectMode.y+ ScaleY (28);
+		mButtonUnlimitedMode.X = mRectMode.x + (mRectMode.width-mButtonTargetMode.Width)/2;
+		mButtonUnlimitedMode.Y = mRectMode.y+ ScaleY (28);
 		
 		mButtonTimerMode.X = mRectMode.x+ (mRectMode.width-mButtonTargetMode.Width)/2;
 		mButtonTimerMode.Y = mRectMode.y+ ScaleY (220);
 		
 		mButtonTargetMode.ButtonPressedEvent+= Standing_Button_Event;
-		mButtonUnlimetedMode.ButtonPressedEvent+= Standing_Button_Event;
+		mButtonUnlimitedMode.ButtonPressedEvent+= Standing_Button_Event;
 		mButtonTimerMode.ButtonPressedEvent+= Standing_Button_Event;
 		
 		
 		
 		
-		mButtonOK = new GuiButton("GameScreen/ok",0,0, 4);
+		mButtonOK = new GuiButton("GameScreen/ok",0,0, OK);
 		mButtonOK.X = mRectTarget.x + (mRectTarget.width-mButtonOK.Width)/2;
 		mButtonOK.Y = mRectTarget.y-mButtonOK.Width-10;
 		mButtonOK.ButtonPressedEvent+= Standing_Button_Event;
 		
 		
 		
-		mButtonSetting = new GuiButton("GameScreen/setting",0,0, 5);
+		mButtonSetting = new GuiButton("GameScreen/setting",0,0, SETTING);
 		mButtonSetting.X = Screen.width - (mButtonSetting.Width+ScaleX (10));
 		mButtonSetting.Y = ScaleY (10);
 		mButtonSetting.ButtonPressedEvent+= Standing_Button_Event;
@@ -365,7 +365,7 @@ public class GamePlay : MonoBehaviour
 			// The stored target level is multiplied by 5 to give the landings needed. With the
 			// default 2, that is 10 landings.
 			mTargetScore = PlayerPrefs.GetInt ("Target",2)*5;
-			mDrawScor = mTargetScore;
+			mDrawScore = mTargetScore;
 		}
 		
 		// The enumerator is created here but only started on pause, so the ad banner animates only
@@ -474,7 +474,7 @@ public class GamePlay : MonoBehaviour
 		// The timer button ids are 1 to 5, so the duration is 1 to 5 minutes. The id plus 2 maps
 		// onto Time1..Time5 in GameStateMode.
 		mTimerToComp = aId * 60;
-		isMoovStartTarget = true;
+		isMoveStartTarget = true;
 		mGameStateMode = (GameStateMode)(aId + 2);
 	}
 	
@@ -485,27 +485,27 @@ public class GamePlay : MonoBehaviour
 	{
 
 		switch (aId) {
-		case 1: //Classic Mode
+		case CLASSIC:
 			GameModel._GameState = GameModel.GameState.GameStatePlaying;
 			break;
-		case 2: //Target Mode
+		case TARGET:
 			mGameStateMode = GameStateMode.Target;
 			isTargetMode = true;
 			isMoveStart = true;
 			mTargetScore = PlayerPrefs.GetInt ("Target",2)*5;
-			mDrawScor = mTargetScore;
+			mDrawScore = mTargetScore;
 			break;
-		case 3: //Timer Mode
+		case TIMER:
 			isTargetMode = false;
 			isMoveStart = true;
 			isTimerMode = true;
 			mTimerToComp = 1;
-			mDrawScor = mTimerToComp;
+			mDrawScore = mTimerToComp;
 			break;
-		case 4: //Target Start
-			isMoovStartTarget = true;
+		case OK: //Target Start
+			isMoveStartTarget = true;
 			break;
-		case 5:
+		case SETTING:
 			//Setting Button
 			isSettingShow = true;
 			break;
@@ -514,7 +514,7 @@ public class GamePlay : MonoBehaviour
 	
 	private void PausedButton ()
 	{
-		int []aId = {1,2, 3};
+		int []aId = {RESUME, NEW, SHARE};
 		int []x = {520, 520, 520};
 		int [] y ={153,231, 307 };
 		for (int i = 0; i < mPausedButton.Length; i++) {
@@ -633,10 +633,10 @@ public class GamePlay : MonoBehaviour
 					mRectTarget.x += ScaleX (18);
 				}
 				
-				if (isMoovStartTarget) {
+				if (isMoveStartTarget) {
 					mRectTarget.x += ScaleX (18);
 					if (mRectTarget.x > Screen.width) {
-						isMoovStartTarget = false;
+						isMoveStartTarget = false;
 						GameModel._GameState = GameModel.GameState.GameStatePlaying;
 					}
 				}
@@ -647,10 +647,10 @@ public class GamePlay : MonoBehaviour
 					mRectTimer.x += ScaleX (18);
 				}
 				
-				if (isMoovStartTarget) {
+				if (isMoveStartTarget) {
 					mRectTimer.x += ScaleX (18);
 					if (mRectTimer.x > Screen.width) {
-						isMoovStartTarget = false;
+						isMoveStartTarget = false;
 						GameModel._GameState = GameModel.GameState.GameStatePlaying;
 					}
 				}
@@ -658,15 +658,15 @@ public class GamePlay : MonoBehaviour
 			
 			mButtonTargetMode.X = mRectMode.x+ (mRectMode.width-mButtonTargetMode.Width)/2;
 			mButtonTargetMode.Y = mRectMode.y+ ScaleY (124);
-			mButtonUnlimetedMode.X = mRectMode.x + (mRectMode.width-mButtonTargetMode.Width)/2;
-			mButtonUnlimetedMode.Y = mRectMode.y+ ScaleY (28);
+			mButtonUnlimitedMode.X = mRectMode.x + (mRectMode.width-mButtonTargetMode.Width)/2;
+			mButtonUnlimitedMode.Y = mRectMode.y+ ScaleY (28);
 			mButtonTimerMode.X = mRectMode.x+ (mRectMode.width-mButtonTargetMode.Width)/2;
 			mButtonTimerMode.Y = mRectMode.y+ ScaleY (220);
 			
 			
 			mButtonTargetMode.HandleInput();
 			mButtonTimerMode.HandleInput();
-			mButtonUnlimetedMode.HandleInput();
+			mButtonUnlimitedMode.HandleInput();
 			
 			mButtonOK.X = mRectTarget.x + (mRectTarget.width-mButtonOK.Width)/2;
 			mButtonOK.Y = mRectTarget.y + ScaleY (258);
@@ -851,9 +851,9 @@ public class GamePlay : MonoBehaviour
 							// In target mode the on-screen number counts down the landings left,
 							// starting from mTargetScore. Otherwise it counts up.
 							if (isTargetMode) {
-								mDrawScor--;
+								mDrawScore--;
 							} else {
-								mDrawScor++;
+								mDrawScore++;
 							}
 							
 							
@@ -935,17 +935,17 @@ public class GamePlay : MonoBehaviour
 	}
 	
 	
-	int _mAnnimationTime;
+	int _mAnimationTime;
 	bool _mShowAnimation;
 	
 	
 	void Animation()
 	{
 		if (_mShowAnimation) {
-			_mAnnimationTime++;
+			_mAnimationTime++;
 			// The explosion emitter runs for 20 calls of this method, then stops.
-			if (_mAnnimationTime > 20) {
-				_mAnnimationTime = 1;
+			if (_mAnimationTime > 20) {
+				_mAnimationTime = 1;
 				_mShowAnimation = false;
 				_Particle [0].emit = false;
 			}
@@ -1018,7 +1018,7 @@ public class GamePlay : MonoBehaviour
 			
 			mButtonTargetMode.OnGui ();
 			mButtonTimerMode.OnGui ();
-			mButtonUnlimetedMode.OnGui ();
+			mButtonUnlimitedMode.OnGui ();
 			int labelWidth;
 			
 			if (isTargetMode) {
@@ -1065,14 +1065,14 @@ public class GamePlay : MonoBehaviour
 				}
 			} else if (isTargetMode) {
 				GUI.DrawTexture (mRectScore, mTextureScore2);
-				if (mDrawScor / 100 <= 0) {
-					if (mDrawScor / 10 <= 0) {
-						GUI.Label (new Rect (mRectScore.x + ScaleX (55), mRectScore.y + ScaleY (7), 50, 50), "<color=white>00" + mDrawScor + "</color>", mScoreFont);
+				if (mDrawScore / 100 <= 0) {
+					if (mDrawScore / 10 <= 0) {
+						GUI.Label (new Rect (mRectScore.x + ScaleX (55), mRectScore.y + ScaleY (7), 50, 50), "<color=white>00" + mDrawScore + "</color>", mScoreFont);
 					} else {
-						GUI.Label (new Rect (mRectScore.x + ScaleX (55), mRectScore.y + ScaleY (7), 50, 50), "<color=white>0" + mDrawScor + "</color>", mScoreFont);
+						GUI.Label (new Rect (mRectScore.x + ScaleX (55), mRectScore.y + ScaleY (7), 50, 50), "<color=white>0" + mDrawScore + "</color>", mScoreFont);
 					}
 				} else {
-					GUI.Label (new Rect (mRectScore.x + ScaleX (55), mRectScore.y + ScaleY (7), 50, 50), "<color=white>" + mDrawScor + "</color>", mScoreFont);
+					GUI.Label (new Rect (mRectScore.x + ScaleX (55), mRectScore.y + ScaleY (7), 50, 50), "<color=white>" + mDrawScore + "</color>", mScoreFont);
 				}
 			} else {
 				GUI.DrawTexture (mRectScore, mTextureScore2);
