@@ -26,17 +26,17 @@ public class LevelComplete : MonoBehaviour
 		int highScore = PlayerPrefs.GetInt("LocalHighScore");
 		this._LocalTopScore = highScore;
 		this._mTextureBg = (Resources.Load("GameOver/bg") as Texture2D);
-		this._mRectBg = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+		this._mRectBg = new Rect(0f, 0f, Screen.width, Screen.height);
 		this._mTextureHead = (Resources.Load("completed/head") as Texture2D);
 		// Layout positions are authored for an 800x480 screen and scaled by ScaleX/ScaleY to the
 		// real size.
-		this._mRectHead = new Rect(this.ScaleX(0f), this.ScaleY(0f), this.ScaleX((float)this._mTextureHead.width), this.ScaleY((float)this._mTextureHead.height));
+		this._mRectHead = new Rect(this.ScaleX(0f), this.ScaleY(0f), this.ScaleX(this._mTextureHead.width), this.ScaleY(this._mTextureHead.height));
 		this._mTextureChain = (Resources.Load("GameOver/chain") as Texture2D);
-		this._mRectChain1 = new Rect(this.ScaleX(535f), this.ScaleY(65f), this.ScaleX((float)this._mTextureChain.width), this.ScaleY((float)this._mTextureChain.height));
-		this._mRectChain2 = new Rect(this.ScaleX(669f), this.ScaleY(65f), this.ScaleX((float)this._mTextureChain.width), this.ScaleY((float)this._mTextureChain.height));
+		this._mRectChain1 = new Rect(this.ScaleX(535f), this.ScaleY(65f), this.ScaleX(this._mTextureChain.width), this.ScaleY(this._mTextureChain.height));
+		this._mRectChain2 = new Rect(this.ScaleX(669f), this.ScaleY(65f), this.ScaleX(this._mTextureChain.width), this.ScaleY(this._mTextureChain.height));
 		this._RectFlag = new Rect(this.ScaleX(300f), this.ScaleY(500f), this.ScaleX(84f), this.ScaleY(84f));
 		this._mTextureBlank = (Resources.Load("pauseBg/pauseBg") as Texture2D);
-		this._mRectBlank = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+		this._mRectBlank = new Rect(0f, 0f, Screen.width, Screen.height);
 		this.LoadButton();
 		this._RateUsPopup = new RateusPopup();
 		// The banner is shown here, and every path that leaves the screen hides it again first.
@@ -52,9 +52,9 @@ public class LevelComplete : MonoBehaviour
 	{
 		int[] ids = new int[]
 		{
-			1,
-			2,
-			3
+			NEXT,
+			REPLAY,
+			SHARE
 		};
 		int[] posX = new int[]
 		{
@@ -73,8 +73,8 @@ public class LevelComplete : MonoBehaviour
 		for (int i = 0; i < this.mButton.Length; i++)
 		{
 			this.mButton[i] = new GuiButton("completed/" + (i + 1), 0f, 0f, ids[i]);
-			this.mButton[i].X = this.ScaleX((float)posX[i]);
-			this.mButton[i].Y = this.ScaleY((float)posY[i]);
+			this.mButton[i].X = this.ScaleX(posX[i]);
+			this.mButton[i].Y = this.ScaleY(posY[i]);
 			this.mButton[i].ButtonPressedEvent += this.Button_PressedEvent;
 		}
 	}
@@ -83,16 +83,16 @@ public class LevelComplete : MonoBehaviour
 	{
 		switch (aId)
 		{
-		case 1:
+		case NEXT:
 			InitializeAddHandler._GoogleBannerTopAd.HideGoogleBanner();
 			Application.LoadLevel("GamePlay");
 			break;
-		case 2:
+		case REPLAY:
 			InitializeAddHandler._GoogleBannerTopAd.HideGoogleBanner();
 			GameModel._GameState = GameModel.GameState.GameStatePlaying;
 			Application.LoadLevel("GamePlay");
 			break;
-		case 3:
+		case SHARE:
 			// mIsProcessing stops a second share coroutine starting while one is waiting for the
 			// end of the frame.
 			if (!this.mIsProcessing)
@@ -168,18 +168,18 @@ public class LevelComplete : MonoBehaviour
 					// The banner is placed 500 pixels left of the right screen edge and 100 pixels
 					// from the top while the screen is visible; it is hidden while an overlay is
 					// shown.
-					this._BannerAddImp.SetXAndY(true, (float)(Screen.width - 500), 100f, true);
+					this._BannerAddImp.SetXAndY(true, Screen.width - 500, 100f, true);
 				}
 				else
 				{
 					GUI.DrawTexture(this._mRectBlank, this._mTextureBlank);
-					this._BannerAddImp.SetXAndY(false, (float)Screen.width, 80f, false);
+					this._BannerAddImp.SetXAndY(false, Screen.width, 80f, false);
 				}
 			}
 			else
 			{
 				this._RateUsPopup.OnGui();
-				this._BannerAddImp.SetXAndY(false, (float)Screen.width, 80f, false);
+				this._BannerAddImp.SetXAndY(false, Screen.width, 80f, false);
 			}
 		}
 	}
@@ -262,7 +262,6 @@ public class LevelComplete : MonoBehaviour
 		}
 		Debug.Log(www.isDone);
 		www.Dispose();
-		yield break;
 	}
 
 	private void GetFlagfromServer()
@@ -289,7 +288,6 @@ public class LevelComplete : MonoBehaviour
 		{
 			Debug.Log("WWW Error: " + www.error);
 		}
-		yield break;
 	}
 
 	private void GetFlagTextureFromServer(string str)
@@ -308,7 +306,6 @@ public class LevelComplete : MonoBehaviour
 		{
 			Debug.Log("WWW Error: " + www.error);
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -442,50 +439,28 @@ public class LevelComplete : MonoBehaviour
 		if (!Application.isEditor)
 		{
 			AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
-			AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", new object[0]);
-			intentObject.Call<AndroidJavaObject>("setAction", new object[]
-			{
-				intentClass.GetStatic<string>("ACTION_SEND")
-			});
-			intentObject.Call<AndroidJavaObject>("setType", new object[]
-			{
-				"text/plain"
-			});
-			intentObject.Call<AndroidJavaObject>("putExtra", new object[]
-			{
-				intentClass.GetStatic<string>("EXTRA_TITLE"),
-				"Share Via"
-			});
-			intentObject.Call<AndroidJavaObject>("putExtra", new object[]
-			{
-				intentClass.GetStatic<string>("EXTRA_SUBJECT"),
-				this.subject
-			});
-			intentObject.Call<AndroidJavaObject>("putExtra", new object[]
-			{
-				intentClass.GetStatic<string>("EXTRA_TEXT"),
-				this.body
-			});
+			AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+			intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+			intentObject.Call<AndroidJavaObject>("setType", "text/plain");
+			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), "Share Via");
+			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), this.subject);
+			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), this.body);
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-			currentActivity.Call("startActivity", new object[]
-			{
-				intentObject
-			});
+			currentActivity.Call("startActivity", intentObject);
 			currentActivity.Dispose();
 			unity.Dispose();
 			intentObject.Dispose();
 			intentClass.Dispose();
 		}
 		this.mIsProcessing = false;
-		yield break;
 	}
 
 	private float ScaleX(float x)
 	{
 		// Scales in proportion to the width: on a 1600-wide screen percent is 100, so x=535
 		// becomes 1070.
-		float percent = ((float)Screen.width - 800f) / 800f * 100f;
+		float percent = (Screen.width - 800f) / 800f * 100f;
 		float offset = x * percent / 100f;
 		return x + offset;
 	}
@@ -493,7 +468,7 @@ public class LevelComplete : MonoBehaviour
 	private float ScaleY(float y)
 	{
 		// On a 720-high screen percent is 50, so y=500 becomes 750.
-		float percent = ((float)Screen.height - 480f) / 480f * 100f;
+		float percent = (Screen.height - 480f) / 480f * 100f;
 		float offset = y * percent / 100f;
 		return y + offset;
 	}

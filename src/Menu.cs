@@ -12,18 +12,17 @@ public class Menu : MonoBehaviour
 		this._mBackgroundTexture = (Resources.Load("Menu/bg") as Texture2D);
 		this._mTextureAbout = (Resources.Load("Menu/about") as Texture2D);
 		this._mTextureHelp = (Resources.Load("Menu/help") as Texture2D);
-		this._mBackgroundRect = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+		this._mBackgroundRect = new Rect(0f, 0f, Screen.width, Screen.height);
 		this._mTextureChain = (Resources.Load("Menu/chain") as Texture2D);
 		// The chain's y position uses ScaleX of 0, which is 0 whatever the screen size.
-		this._mRectChain1 = new Rect(this.ScaleX(537f), this.ScaleX(0f), this.ScaleX((float)this._mTextureChain.width), this.ScaleY((float)this._mTextureChain.height));
-		this._mRectChain2 = new Rect(this.ScaleX(664f), this.ScaleX(0f), this.ScaleX((float)this._mTextureChain.width), this.ScaleY((float)this._mTextureChain.height));
+		this._mRectChain1 = new Rect(this.ScaleX(537f), this.ScaleX(0f), this.ScaleX(this._mTextureChain.width), this.ScaleY(this._mTextureChain.height));
+		this._mRectChain2 = new Rect(this.ScaleX(664f), this.ScaleX(0f), this.ScaleX(this._mTextureChain.width), this.ScaleY(this._mTextureChain.height));
 		this.LoadButton();
 		this._mPageIndex = Menu.PageIndex.Menu;
 		// The popup is kept in a static field, so the newest Menu instance replaces it for
 		// everyone.
 		Menu._mRateUsPopUp = new RateusPopup();
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Audio");
-		this._AudioPlayer = gameObject.GetComponent<AudioPlayer>();
+		this._AudioPlayer = GameObject.FindGameObjectWithTag("Audio").GetComponent<AudioPlayer>();
 		this._mSoundPopup = base.GetComponent<SoundPopup>();
 		// Closing the sound popup shows the banner again.
 		this._mSoundPopup.mSoundPopupExit += this.SoundPopupExit;
@@ -38,13 +37,13 @@ public class Menu : MonoBehaviour
 	{
 		int[] ids = new int[]
 		{
-			1,
-			2,
-			3,
-			4,
-			5,
-			6,
-			7
+			PLAY,
+			SCORE,
+			STORE,
+			LIKE,
+			ABOUT,
+			HELP,
+			SHARE
 		};
 		int[] posX = new int[]
 		{
@@ -70,7 +69,7 @@ public class Menu : MonoBehaviour
 		{
 			// Unlike LevelComplete, these positions are passed unscaled, so the buttons keep their
 			// 800x480 pixel coordinates on every screen.
-			this._mMenuButton[i] = new GuiButton("Menu/" + (i + 1), (float)posX[i], (float)posY[i], ids[i]);
+			this._mMenuButton[i] = new GuiButton("Menu/" + (i + 1), posX[i], posY[i], ids[i]);
 			this._mMenuButton[i].ButtonPressedEvent += this.Button_Clicked;
 		}
 	}
@@ -79,34 +78,31 @@ public class Menu : MonoBehaviour
 	{
 		switch (aId)
 		{
-		case 1:
+		case PLAY:
 			Application.LoadLevel("BgScreen");
 			break;
-		case 2:
+		case SCORE:
 			InitializeAddHandler._GoogleBannerTopAd.HideGoogleBanner();
 			// The Score button only changes the global scene value; while the scene is not Menu,
 			// this screen neither draws nor handles input.
 			GameModel._GameScene = GameModel.GameScene.Score;
 			break;
-		case 3:
-		{
+		case STORE:
 			InitializeAddHandler._GoogleBannerTopAd.HideGoogleBanner();
-			string text = "http://gamestudio.example/UC.ASPX?type=2";
-			Application.OpenURL(text);
+			Application.OpenURL("http://gamestudio.example/UC.ASPX?type=2");
 			break;
-		}
-		case 4:
+		case LIKE:
 			Application.OpenURL("https://www.facebook.com/pages/Game-Studio/000000000000000");
 			break;
-		case 5:
+		case ABOUT:
 			InitializeAddHandler._GoogleBannerTopAd.HideGoogleBanner();
 			this._mPageIndex = Menu.PageIndex.About;
 			break;
-		case 6:
+		case HELP:
 			InitializeAddHandler._GoogleBannerTopAd.HideGoogleBanner();
 			this._mPageIndex = Menu.PageIndex.HelpIndex;
 			break;
-		case 7:
+		case SHARE:
 			if (!this.mIsProcessing)
 			{
 				base.StartCoroutine("ShareScreenshot");
@@ -208,43 +204,21 @@ public class Menu : MonoBehaviour
 		if (!Application.isEditor)
 		{
 			AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
-			AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", new object[0]);
-			intentObject.Call<AndroidJavaObject>("setAction", new object[]
-			{
-				intentClass.GetStatic<string>("ACTION_SEND")
-			});
-			intentObject.Call<AndroidJavaObject>("setType", new object[]
-			{
-				"text/plain"
-			});
-			intentObject.Call<AndroidJavaObject>("putExtra", new object[]
-			{
-				intentClass.GetStatic<string>("EXTRA_TITLE"),
-				"Share Via"
-			});
-			intentObject.Call<AndroidJavaObject>("putExtra", new object[]
-			{
-				intentClass.GetStatic<string>("EXTRA_SUBJECT"),
-				this.subject
-			});
-			intentObject.Call<AndroidJavaObject>("putExtra", new object[]
-			{
-				intentClass.GetStatic<string>("EXTRA_TEXT"),
-				this.body
-			});
+			AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+			intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+			intentObject.Call<AndroidJavaObject>("setType", "text/plain");
+			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), "Share Via");
+			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), this.subject);
+			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), this.body);
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-			currentActivity.Call("startActivity", new object[]
-			{
-				intentObject
-			});
+			currentActivity.Call("startActivity", intentObject);
 			currentActivity.Dispose();
 			unity.Dispose();
 			intentObject.Dispose();
 			intentClass.Dispose();
 		}
 		this.mIsProcessing = false;
-		yield break;
 	}
 
 	/// <summary>
@@ -252,13 +226,13 @@ public class Menu : MonoBehaviour
 	/// </summary>
 	private float ScaleX(float x)
 	{
-		float percent = ((float)Screen.width - 800f) / 800f * 100f;
+		float percent = (Screen.width - 800f) / 800f * 100f;
 		return x + x * percent / 100f;
 	}
 
 	private float ScaleY(float y)
 	{
-		float percent = ((float)Screen.height - 480f) / 480f * 100f;
+		float percent = (Screen.height - 480f) / 480f * 100f;
 		return y + y * percent / 100f;
 	}
 
