@@ -35,7 +35,7 @@ public class AirPlane : PlanSuper
 
 	Vector2 mVectorRandomDest;
 
-	bool isplanReachMiddleRunway;
+	bool isPlanReachMiddleRunway;
 	int mIntersectsPoint;
 	int mSignalDrawCounter;
 	int mWaitCounter;
@@ -60,7 +60,7 @@ public class AirPlane : PlanSuper
 	/// Radians-to-degrees factor, used by MoveSourceToDestination before converting back with its
 	/// own degrees-to-radians factor.
 	/// </summary>
-	double Rad2Deg1 = 57.29577791868205;
+	double Rad2Deg1 = 180 / (double)Mathf.PI;
 
 	public static bool isPlaneLand = false;
 
@@ -239,7 +239,7 @@ public class AirPlane : PlanSuper
 		}
 		// With no drawn path, the plane steers toward a random edge target and picks a new one
 		// within 250 px of it; moving on every second frame halves the wandering speed.
-		if (mListPoint.Count == 1 && !isPlanlIsOnRunway) {
+		if (mListPoint.Count == 1 && !isPlaneOnRunway) {
 
 			SpeedCount++;
 
@@ -285,20 +285,20 @@ public class AirPlane : PlanSuper
 	
 		// Landing starts only after the collision rect overlaps the runway: the path is replaced
 		// by the runway start point, so any remaining drawn path is dropped.
-		if (isPlanTouchRunway && GameModel.mRectPathPlane [type].Overlaps (mRectPlaneCollide) && !isPlanlIsOnRunway) {
+		if (isPlanTouchRunway && GameModel.mRectPathPlane [type].Overlaps (mRectPlaneCollide) && !isPlaneOnRunway) {
 		
-			isPlanlIsOnRunway = true;
+			isPlaneOnRunway = true;
 
 			mListAngle.Clear ();
 			mListPoint.Clear ();
 		
 
-			mListPoint.Add (new Vector2 (GameModel.mVectorStartRunnwayPos [type].x, GameModel.mVectorStartRunnwayPos [type].y));
+			mListPoint.Add (GameModel.mVectorStartRunwayPos [type]);
 			mRectDot.x = mListPoint [0].x - ScaleX (18);
 			mRectDot.y = mListPoint [0].y - mTexturePlan.height / 2 + ScaleY (1);
 		
-			double angle = Mathf.Atan2 (GameModel.mVectorMiddleRunnwayPos [type].y -  mListPoint [0].y,
-				                          GameModel.mVectorMiddleRunnwayPos [type].x -  mListPoint [0].x) * (180 / Mathf.PI);
+			double angle = Mathf.Atan2 (GameModel.mVectorMiddleRunwayPos [type].y -  mListPoint [0].y,
+				                          GameModel.mVectorMiddleRunwayPos [type].x -  mListPoint [0].x) * (180 / Mathf.PI);
 		
 			mListAngle.Add (angle);
 
@@ -307,9 +307,9 @@ public class AirPlane : PlanSuper
 
 		}
 	
-		if (isPlanlIsOnRunway && !isPlanStateRemovel) {
+		if (isPlaneOnRunway && !isPlanStateRemoval) {
 		
-			if (!isplanReachMiddleRunway) {
+			if (!isPlanReachMiddleRunway) {
 			
 				mCount++;
 				if (mCount > 1) {
@@ -320,7 +320,7 @@ public class AirPlane : PlanSuper
 						Scale +=0.8f;
 					}
 				}
-					MoveSourceToDestination (mListPoint [0], new Vector2 (GameModel.mVectorMiddleRunnwayPos [type].x, GameModel.mVectorMiddleRunnwayPos [type].y));
+					MoveSourceToDestination (mListPoint [0], GameModel.mVectorMiddleRunwayPos [type]);
 		
 					mRectDot = new Rect (mListPoint [0].x - ScaleX (25), mListPoint [0].y - mTexturePlan.height / 2 - ScaleY (3), mTextureDot.width / 10, mTextureDot.height / 10);
 					mRectPlanTouch = new Rect ((int)mListPoint [0].x - mTexturePlan.width / 2 - ScaleX (7.5f), (int)mListPoint [0].y - mTexturePlan.height / 2 - ScaleY (2.5f), (mTexturePlan.width - ScaleX (Scale)), mTexturePlan.height - ScaleY (Scale));
@@ -332,22 +332,22 @@ public class AirPlane : PlanSuper
 
 		
 			// Within 10 px of the runway middle on both axes counts as arrived.
-			if (Mathf.Abs (GameModel.mVectorMiddleRunnwayPos [type].y -  mListPoint [0].y) < 10) {
+			if (Mathf.Abs (GameModel.mVectorMiddleRunwayPos [type].y -  mListPoint [0].y) < 10) {
 		
-				if (Mathf.Abs (GameModel.mVectorMiddleRunnwayPos [type].x - mListPoint [0].x) < 10) {
+				if (Mathf.Abs (GameModel.mVectorMiddleRunwayPos [type].x - mListPoint [0].x) < 10) {
 			
-					isplanReachMiddleRunway = true;
+					isPlanReachMiddleRunway = true;
 					mCount = 0;
 			
-					mParkingIndex = Random.Range (0, GameModel.ParkingPalce.Length);
+					mParkingIndex = Random.Range (0, GameModel.ParkingPlace.Length);
 			
 				}
 		
 			}
 
-			if (isplanReachMiddleRunway) {
+			if (isPlanReachMiddleRunway) {
 			
-				MoveSourceToDestination (mListPoint [0], new Vector2 (GameModel.ParkingPalce [mParkingIndex].x, GameModel.ParkingPalce [mParkingIndex].y));
+				MoveSourceToDestination (mListPoint [0], GameModel.ParkingPlace [mParkingIndex]);
 			
 				mRectPlanTouch = new Rect ((int)mListPoint [0].x - mTexturePlan.width / 4 - ScaleX (2.5f), (int)mListPoint [0].y - mTexturePlan.height / 4 - ScaleY (2.5f),
 					mTexturePlan.width / 2 + ScaleX (5), mTexturePlan.height / 2 + ScaleY (5));
@@ -355,16 +355,16 @@ public class AirPlane : PlanSuper
 				mRectDot = new Rect (mListPoint [0].x - ScaleX (25), mListPoint [0].y - mTexturePlan.height / 2 - ScaleY (3),
 					mTextureDot.width / 10, mTextureDot.height / 10);
 			
-				if (Mathf.Abs (GameModel.ParkingPalce [mParkingIndex].y -  mListPoint [0].y) < 10) {
+				if (Mathf.Abs (GameModel.ParkingPlace [mParkingIndex].y -  mListPoint [0].y) < 10) {
 			
 					// Once parked within 10 px, more than 10 further frames pass before the plane
 					// is flagged for removal.
-					if (Mathf.Abs (GameModel.ParkingPalce [mParkingIndex].x - mListPoint [0].x) < 10) {
+					if (Mathf.Abs (GameModel.ParkingPlace [mParkingIndex].x - mListPoint [0].x) < 10) {
 					
 						mCount++;
 						if (mCount > 10) {
 						
-							isPlanStateRemovel = true;
+							isPlanStateRemoval = true;
 						}
 					
 					}
@@ -417,7 +417,7 @@ public class AirPlane : PlanSuper
 					if (mRectPlanTouch.Contains (new Vector2 (TouchPosX, TouchPosY))) {
 					
 						// A landing plane keeps landing and takes no new path.
-						if (!isPlanlIsOnRunway) {
+						if (!isPlaneOnRunway) {
 						
 							start.x = TouchPosX;
 							start.y = TouchPosY;
@@ -443,7 +443,7 @@ public class AirPlane : PlanSuper
 					if (isPlaneTouch) {
 						if (!isDrawDot) {
 						
-							if (!isPlanlIsOnRunway) {
+							if (!isPlaneOnRunway) {
 							
 								// The first move of a new drag replaces the whole path rather than
 								// extending it.
@@ -464,7 +464,7 @@ public class AirPlane : PlanSuper
 							
 								// Once the stroke reaches the runway rect, drawing stops for the
 								// rest of this drag.
-								if (GameModel.mRectPathPlane [type].Contains (new Vector2 (end.x, end.y))) {
+								if (GameModel.mRectPathPlane [type].Contains (end)) {
 								
 									counter++;
 								
@@ -552,12 +552,11 @@ public class AirPlane : PlanSuper
 		
 			
 			float angle = (float)mListAngle [0] * (180 / Mathf.PI);
-			Vector2 point = new Vector2 (mRectPlanTouch.center.x, mRectPlanTouch.center.y);
 			// Headings point toward where the plane came from (see getAngle), hence the 180-degree
 			// correction.
-			GUIUtility.RotateAroundPivot (angle - 180, point);
+			GUIUtility.RotateAroundPivot (angle - 180, mRectPlanTouch.center);
 			GUI.DrawTexture (mRectPlanTouch, mTexturePlan);
-			if (!isPlanlIsOnRunway) {
+			if (!isPlaneOnRunway) {
 
 				if (mRectPlanTouch.x < ScaleX (-20)) {
 					GUI.DrawTexture (new Rect (mRectPlanTouch.x - mRectPlanTouch.width / 2,
@@ -596,15 +595,14 @@ public class AirPlane : PlanSuper
 		if (isPlaneTouch) {
 		
 			// Signal rotation follows the runway direction from middle to start.
-			float angle = Mathf.Atan2 (GameModel.mVectorStartRunnwayPos [type].y -  GameModel.mVectorMiddleRunnwayPos [type].y,
-				              GameModel.mVectorStartRunnwayPos [type].x - GameModel.mVectorMiddleRunnwayPos [type].x) * 180 / Mathf.PI;
+			float angle = Mathf.Atan2 (GameModel.mVectorStartRunwayPos [type].y -  GameModel.mVectorMiddleRunwayPos [type].y,
+				              GameModel.mVectorStartRunwayPos [type].x - GameModel.mVectorMiddleRunwayPos [type].x) * 180 / Mathf.PI;
 		
-			Vector2 point1 = new Vector2 (GameModel.mVectorSignalPos [type].x, GameModel.mVectorSignalPos [type].y);
 		
 		
 			CheckAngle = angle;
 			
-			GUIUtility.RotateAroundPivot (angle, point1);
+			GUIUtility.RotateAroundPivot (angle, GameModel.mVectorSignalPos [type]);
 
 			GUI.DrawTexture (new Rect (GameModel.mVectorSignalPos [type].x, GameModel.mVectorSignalPos [type].y, 
 				ScaleX (mTextureSignal [mSignalDrawCounter].width), ScaleY (mTextureSignal [mSignalDrawCounter].height)), mTextureSignal [mSignalDrawCounter]);
@@ -827,26 +825,25 @@ public class AirPlane : PlanSuper
 		mListAngle[0] = getAngle (source.x, source.y, dest1.x, dest1.y);
 
 
-		float radiant = 0.017453292f;
     	float angleInDegrees = (float)(mListAngle [0] * Rad2Deg1);
 
 		double cosAngle, sinAngle;
 		
 		if (!GamePlay.isSpeed) {
 		
-			cosAngle = Mathf.Cos (radiant * angleInDegrees);
+			cosAngle = Mathf.Cos (Mathf.Deg2Rad * angleInDegrees);
 		
-			sinAngle = Mathf.Sin (radiant * angleInDegrees);
+			sinAngle = Mathf.Sin (Mathf.Deg2Rad * angleInDegrees);
 		
 		} else {
 		
-			cosAngle = (ScaleX (2) * Mathf.Cos (radiant * angleInDegrees));
+			cosAngle = (ScaleX (2) * Mathf.Cos (Mathf.Deg2Rad * angleInDegrees));
 		
-			sinAngle = (ScaleY (2) * Mathf.Sin (radiant * angleInDegrees));
+			sinAngle = (ScaleY (2) * Mathf.Sin (Mathf.Deg2Rad * angleInDegrees));
 		
 		}
 	
-		mListAngle [0] += 3.14159274101257324;
+		mListAngle [0] += Mathf.PI;
 
 		mListPoint [0] = new Vector2 ((float)(mListPoint [0].x - cosAngle), (float)(mListPoint [0].y - sinAngle));
 	
@@ -867,9 +864,7 @@ public class AirPlane : PlanSuper
 	double calAngle (Vector2 Source, Vector2 Dest)
 	{
 	
-		double angle = Mathf.Atan2 ((Dest.y) - (Source.y), (Dest.x) - (Source.x));
-	
-		return angle;
+		return Mathf.Atan2 ((Dest.y) - (Source.y), (Dest.x) - (Source.x));
 	}
 
 	/// <summary>

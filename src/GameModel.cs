@@ -24,11 +24,11 @@ public class GameModel : MonoBehaviour {
 
 
 
-	public static Vector2[] ParkingPalce;
+	public static Vector2[] ParkingPlace;
 	public static Rect[] mRectPathHeliCopter;
 	public static Rect[] mRectPathPlane;
-	public static Vector2[] mVectorStartRunnwayPos;
-	public static Vector2[] mVectorMiddleRunnwayPos;
+	public static Vector2[] mVectorStartRunwayPos;
+	public static Vector2[] mVectorMiddleRunwayPos;
 	public static Vector2[] mVectorSignalPos;
 	public static float[] mVectorSignalAngle;
 	public static int[] mSignalColor;
@@ -54,74 +54,74 @@ public class GameModel : MonoBehaviour {
 		switch(mlevel)
 		{
 		case 1:
-			// Index i of mRectPathPlane, mVectorStartRunnwayPos, mVectorMiddleRunnwayPos,
+			// Index i of mRectPathPlane, mVectorStartRunwayPos, mVectorMiddleRunwayPos,
 			// mVectorSignalPos and mVectorSignalAngle describe the same plane lane, so these
 			// arrays must keep equal lengths within a case.
 			mRectPathPlane= new Rect[]{new Rect(ScaleX(590), ScaleY(100), ScaleX(70), ScaleY(60)),
 				new Rect(ScaleX(544),ScaleY(280),ScaleX(60),ScaleY(60))};
-			mVectorStartRunnwayPos = new Vector2[]{new Vector2(ScaleX(648),ScaleY(126)),new Vector2(ScaleX(594),ScaleY(327))};
-			mVectorMiddleRunnwayPos = new Vector2[]{new Vector2(ScaleX(242),ScaleY(126)),new Vector2(ScaleX(239),ScaleY(122))};
+			mVectorStartRunwayPos = new Vector2[]{new Vector2(ScaleX(648),ScaleY(126)),new Vector2(ScaleX(594),ScaleY(327))};
+			mVectorMiddleRunwayPos = new Vector2[]{new Vector2(ScaleX(242),ScaleY(126)),new Vector2(ScaleX(239),ScaleY(122))};
 			mVectorSignalPos =  new Vector2[]{new Vector2(ScaleX(585),ScaleY(97)),new Vector2(ScaleX(544),ScaleY(275))};
 			mVectorSignalAngle  = new float[]{90,90};
 			// The second helicopter area is an all-zero Rect in levels 1 and 2, so the array still
 			// holds two entries there.
 			mRectPathHeliCopter = new Rect[]{new Rect(ScaleX(190), ScaleY(353), ScaleX(100), ScaleY(100)),new Rect(0,0,0,0)};
-			ParkingPalce = new Vector2[]{new Vector2(ScaleX(164),ScaleY(170)),new Vector2(ScaleX(96),ScaleY(169))};
+			ParkingPlace = new Vector2[]{new Vector2(ScaleX(164),ScaleY(170)),new Vector2(ScaleX(96),ScaleY(169))};
 			break;
 		case 2:
 			mRectPathPlane= new Rect[]{new Rect(ScaleX(108), ScaleY(175), ScaleX(70), ScaleY(50)),
 				new Rect(ScaleX(96),ScaleY(346), ScaleX(70), ScaleY(50))};
-			mVectorStartRunnwayPos = new Vector2[]{new Vector2(ScaleX(102),ScaleY(202)),new Vector2(ScaleX(107),ScaleY(380))};
-			mVectorMiddleRunnwayPos = new Vector2[]{new Vector2(ScaleX(437),ScaleY(396)),new Vector2(ScaleX(315),ScaleY(329))};
+			mVectorStartRunwayPos = new Vector2[]{new Vector2(ScaleX(102),ScaleY(202)),new Vector2(ScaleX(107),ScaleY(380))};
+			mVectorMiddleRunwayPos = new Vector2[]{new Vector2(ScaleX(437),ScaleY(396)),new Vector2(ScaleX(315),ScaleY(329))};
 			mVectorSignalPos = new Vector2[]{new Vector2(ScaleX(152),ScaleY(252)),new Vector2(ScaleX(179),ScaleY(371))};
 			mVectorSignalAngle  = new float[]{270,180};
 			mRectPathHeliCopter = new Rect[]{new Rect(ScaleX(633), ScaleY(80), ScaleX(100), ScaleY(100)),new Rect(0,0,0,0)};
-			// ParkingPalce has one or two entries depending on the level; its length does not
+			// ParkingPlace has one or two entries depending on the level; its length does not
 			// follow the plane count.
-			ParkingPalce = new Vector2[]{new Vector2(ScaleX(490),ScaleY(448))};
+			ParkingPlace = new Vector2[]{new Vector2(ScaleX(490),ScaleY(448))};
 			break;
 		case 3:
 			mRectPathPlane= new Rect[]{new Rect(ScaleX(315), ScaleY(132), ScaleX(70), ScaleY(60)),
 				new Rect(ScaleX(315),ScaleY(302), ScaleX(70), ScaleY(60))};
-			mVectorStartRunnwayPos = new Vector2[]{new Vector2(ScaleX(308),ScaleY(160)),new Vector2(ScaleX(314),ScaleY(342))};
-			mVectorMiddleRunnwayPos = new Vector2[]{new Vector2(ScaleX(510),ScaleY(279)),new Vector2(ScaleX(669),ScaleY(247))};
+			mVectorStartRunwayPos = new Vector2[]{new Vector2(ScaleX(308),ScaleY(160)),new Vector2(ScaleX(314),ScaleY(342))};
+			mVectorMiddleRunwayPos = new Vector2[]{new Vector2(ScaleX(510),ScaleY(279)),new Vector2(ScaleX(669),ScaleY(247))};
 			mVectorSignalPos =  new Vector2[]{new Vector2(ScaleX(355),ScaleY(212)),new Vector2(ScaleX(391),ScaleY(328))};
 			mVectorSignalAngle  = new float[]{0,180};
 			mRectPathHeliCopter = new Rect[]{new Rect(ScaleX(53), ScaleY(55), ScaleX(90), ScaleY(90)),new Rect(ScaleX(50), ScaleY(345), ScaleX(100), ScaleY(100))};
-			ParkingPalce = new Vector2[]{new Vector2(ScaleX(748),ScaleY(212))};
+			ParkingPlace = new Vector2[]{new Vector2(ScaleX(748),ScaleY(212))};
 			break;
 		case 4:
 			mRectPathPlane= new Rect[]{new Rect(ScaleX(170), ScaleY(193), ScaleX(70), ScaleY(60)),
 				new Rect(ScaleX(456), ScaleY(98), ScaleX(70), ScaleY(100)),
 				new Rect(ScaleX(528), ScaleY(197), ScaleX(70), ScaleY(60))};
-			mVectorStartRunnwayPos = new Vector2[]{new Vector2(ScaleX(180),ScaleY(230)),new Vector2(ScaleX(515),ScaleY(128)),new Vector2(ScaleX(578),ScaleY(233))};
-			mVectorMiddleRunnwayPos = new Vector2[]{new Vector2(ScaleX(406),ScaleY(230)),new Vector2(ScaleX(380),ScaleY(263)),new Vector2(ScaleX(406),ScaleY(230))};
+			mVectorStartRunwayPos = new Vector2[]{new Vector2(ScaleX(180),ScaleY(230)),new Vector2(ScaleX(515),ScaleY(128)),new Vector2(ScaleX(578),ScaleY(233))};
+			mVectorMiddleRunwayPos = new Vector2[]{new Vector2(ScaleX(406),ScaleY(230)),new Vector2(ScaleX(380),ScaleY(263)),new Vector2(ScaleX(406),ScaleY(230))};
 			mVectorSignalPos =  new Vector2[]{new Vector2(ScaleX(236),ScaleY(240)),new Vector2(ScaleX(442),ScaleY(153)),new Vector2(ScaleX(510),ScaleY(203))};
 			// Angles are in degrees. -180 and 180 give the same rotation, so either form works
 			// here.
 			mVectorSignalAngle  = new float[]{0,265,-180};
 			mRectPathHeliCopter = new Rect[]{new Rect(ScaleX(23), ScaleY(377), ScaleX(90), ScaleY(90)),new Rect(ScaleX(699), ScaleY(26), ScaleX(100), ScaleY(100))};
-			ParkingPalce = new Vector2[]{new Vector2(ScaleX(367),ScaleY(325))};
+			ParkingPlace = new Vector2[]{new Vector2(ScaleX(367),ScaleY(325))};
 			break;
 		case 5:
 			mRectPathPlane= new Rect[]{new Rect(ScaleX(190), ScaleY(312), ScaleX(70), ScaleY(60)),
 				new Rect(ScaleX(609), ScaleY(311), ScaleX(70), ScaleY(60))};
-			mVectorStartRunnwayPos = new Vector2[]{new Vector2(ScaleX(192),ScaleY(342)),new Vector2(ScaleX(658),ScaleY(342))};
-			mVectorMiddleRunnwayPos = new Vector2[]{new Vector2(ScaleX(431),ScaleY(348)),new Vector2(ScaleX(431),ScaleY(348))};
+			mVectorStartRunwayPos = new Vector2[]{new Vector2(ScaleX(192),ScaleY(342)),new Vector2(ScaleX(658),ScaleY(342))};
+			mVectorMiddleRunwayPos = new Vector2[]{new Vector2(ScaleX(431),ScaleY(348)),new Vector2(ScaleX(431),ScaleY(348))};
 			mVectorSignalPos =  new Vector2[]{new Vector2(ScaleX(268),ScaleY(360)),new Vector2(ScaleX(590),ScaleY(317))};
 			mVectorSignalAngle  = new float[]{0,180};
 			mRectPathHeliCopter = new Rect[]{new Rect(ScaleX(602), ScaleY(128), ScaleX(90), ScaleY(90)),new Rect(ScaleX(207), ScaleY(48), ScaleX(100), ScaleY(100))};
-			ParkingPalce = new Vector2[]{new Vector2(ScaleX(409),ScaleY(282))};
+			ParkingPlace = new Vector2[]{new Vector2(ScaleX(409),ScaleY(282))};
 			break;
 		case 6:
 			mRectPathPlane= new Rect[]{new Rect(ScaleX(193), ScaleY(201), ScaleX(70), ScaleY(60)),
 				new Rect(ScaleX(613), ScaleY(201), ScaleX(70), ScaleY(60))};
-			mVectorStartRunnwayPos = new Vector2[]{new Vector2(ScaleX(192),ScaleY(234)),new Vector2(ScaleX(659),ScaleY(234))};
-			mVectorMiddleRunnwayPos = new Vector2[]{new Vector2(ScaleX(432),ScaleY(235)),new Vector2(ScaleX(432),ScaleY(235))};
+			mVectorStartRunwayPos = new Vector2[]{new Vector2(ScaleX(192),ScaleY(234)),new Vector2(ScaleX(659),ScaleY(234))};
+			mVectorMiddleRunwayPos = new Vector2[]{new Vector2(ScaleX(432),ScaleY(235)),new Vector2(ScaleX(432),ScaleY(235))};
 			mVectorSignalPos =  new Vector2[]{new Vector2(ScaleX(250),ScaleY(250)),new Vector2(ScaleX(600),ScaleY(210))};
 			mVectorSignalAngle  = new float[]{180,0};
 			mRectPathHeliCopter = new Rect[]{new Rect(ScaleX(103), ScaleY(54), ScaleX(90), ScaleY(90)),new Rect(ScaleX(537), ScaleY(378), ScaleX(100), ScaleY(100))};
-			ParkingPalce = new Vector2[]{new Vector2(ScaleX(412),ScaleY(280)),new Vector2(ScaleX(409),ScaleY(277))};
+			ParkingPlace = new Vector2[]{new Vector2(ScaleX(412),ScaleY(280)),new Vector2(ScaleX(409),ScaleY(277))};
 			break;
 		}
 	}

@@ -783,7 +783,7 @@ public class GamePlay : MonoBehaviour
 				for (int i = 0; i < mListPlane.Count; i ++) {
 					for (int j = 0; j < mListPlane.Count; j ++) {
 						if (i != j) {
-							if (!mListPlane[i].isPlanlIsOnRunway && !mListPlane[j].isPlanlIsOnRunway) {
+							if (!mListPlane[i].isPlaneOnRunway && !mListPlane[j].isPlaneOnRunway) {
 								// Overlap of the touch rects only flags both aircraft and plays
 								// the warning clip; it does not end the game.
 								if (mListPlane[i].mRectPlanTouch.Overlaps (mListPlane[j].mRectPlanTouch)) {
@@ -839,7 +839,7 @@ public class GamePlay : MonoBehaviour
 
 			//Remove Plane Module
 			for (int i = 0; i < mListPlane.Count; i ++) {
-						if (mListPlane[i].isPlanStateRemovel) {
+						if (mListPlane[i].isPlanStateRemoval) {
 							mListPlane.RemoveAt (i);
 							i--;
 							mGameScore++;

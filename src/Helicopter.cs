@@ -91,19 +91,18 @@ public class Helicopter : PlanSuper
 		mTextureRed = Resources.Load("fighters/RED") as Texture2D;	
 		mTextureWarning = Resources.Load("fighters/alart") as Texture2D;
 		
-		Vector2 castPoint = StartRandomPos();
+		Vector2 spawnPoint = StartRandomPos();
 		
 		// Touch rect is placed one texture size up and left of the spawn point and padded so it is
 		// easier to hit.
-		mRectPlanTouch = new Rect((int)castPoint.x - mTexturePlan[0].width, (int)castPoint.y - mTexturePlan[0].height, (ScaleX(mTexturePlan[0].width) + (ScaleX(5.0f))), (ScaleY(mTexturePlan[0].height) + ScaleY(10.0f)));
-		mRectPlaneCollide = new Rect((int)castPoint.x + (mTexturePlan[0].width / 2), (int)castPoint.y + (mTexturePlan[0].height / 2), mTexturePlan[0].width, mTexturePlan[0].height);
+		mRectPlanTouch = new Rect((int)spawnPoint.x - mTexturePlan[0].width, (int)spawnPoint.y - mTexturePlan[0].height, (ScaleX(mTexturePlan[0].width) + (ScaleX(5.0f))), (ScaleY(mTexturePlan[0].height) + ScaleY(10.0f)));
+		mRectPlaneCollide = new Rect((int)spawnPoint.x + (mTexturePlan[0].width / 2), (int)spawnPoint.y + (mTexturePlan[0].height / 2), mTexturePlan[0].width, mTexturePlan[0].height);
 		// The list starts with one point, the spawn position, which UpdatePlane then moves toward
 		// mVectorRandomDest.
-		mListPoint.Add(castPoint);
+		mListPoint.Add(spawnPoint);
 		mRectDot = new Rect(mListPoint[0].x - (ScaleX(25.0f)), mListPoint[0].y - (mTexturePlan[0].height / 2) - (ScaleY(3.0f)), mTextureDot.width * 2, mTextureDot.height * 2);
 		mVectorRandomDest = StartRandomPos();
 		
-		double result = Mathf.Atan2(castPoint.x, castPoint.y);
 			// The first heading is in radians, as MoveSourceToDestination and addPointBetweenGap
 			// store them; it is replaced on the first wander step.
 			double angleResult = Mathf.Atan2(mVectorRandomDest.y - mListPoint[0].y, mVectorRandomDest.x - mListPoint[0].x);
@@ -248,7 +247,7 @@ public class Helicopter : PlanSuper
 							}
 							
 							
-							if (GameModel.mRectPathHeliCopter[0].Contains(new Vector2(end.x, end.y)) || GameModel.mRectPathHeliCopter[1].Contains(new Vector2(end.x, end.y)))
+							if (GameModel.mRectPathHeliCopter[0].Contains(end) || GameModel.mRectPathHeliCopter[1].Contains(end))
 							{
 								// When the drag reaches a helipad, later moves are ignored, so the
 								// path ends on the pad.
@@ -340,16 +339,16 @@ public class Helicopter : PlanSuper
 		
 		// Without a drawn path, the helicopter wanders by moving its single point on every second
 		// update.
-		if (mListPoint.Count == 1 && !isPlanlIsOnRunway)
+		if (mListPoint.Count == 1 && !isPlaneOnRunway)
 		{
 			SpeedCount++;
 			
-			float xx1 = Mathf.Abs(mListPoint[0].x - mVectorRandomDest.x);
-			float yy1 = Mathf.Abs(mListPoint[0].y - mVectorRandomDest.y);
+			float diffX = Mathf.Abs(mListPoint[0].x - mVectorRandomDest.x);
+			float diffY = Mathf.Abs(mListPoint[0].y - mVectorRandomDest.y);
 			
 			// A new random target is chosen before this one is reached, so the helicopter keeps
 			// moving. The 250 here is in raw pixels, not scaled.
-			if (xx1 < 250 && yy1 < 250)
+			if (diffX < 250 && diffY < 250)
 			{
 				mVectorRandomDest = StartRandomPos();
 			}
@@ -386,9 +385,9 @@ public class Helicopter : PlanSuper
 			if (GameModel.mRectPathHeliCopter[0].Overlaps(mRectPlaneCollide) ||
 			    GameModel.mRectPathHeliCopter[1].Overlaps(mRectPlaneCollide))
 			{
-				if (!isPlanlIsOnRunway)
+				if (!isPlaneOnRunway)
 				{
-					isPlanlIsOnRunway = true;
+					isPlaneOnRunway = true;
 					isHelicopterLand=true;
 				}
 			}
@@ -396,7 +395,7 @@ public class Helicopter : PlanSuper
 		
 		// Landing animation: the sprite shrinks by one scaled pixel every three updates and is
 		// marked for removal after 63 updates.
-		if (isPlanlIsOnRunway && !isPlanStateRemovel)
+		if (isPlaneOnRunway && !isPlanStateRemoval)
 		{
 			RemoveCounter++;
 			
@@ -413,7 +412,7 @@ public class Helicopter : PlanSuper
 			
 			if (RemoveCounter > 62)
 			{
-				isPlanStateRemovel = true;
+				isPlanStateRemoval = true;
 			}
 		}
 		mhelicopterDrawCounter ++;
@@ -482,17 +481,16 @@ public class Helicopter : PlanSuper
 		if (mListPoint.Count >= 0)
 		{
 			// The stored angle is in radians, so it is converted to degrees for RotateAroundPivot.
-			float angle = (float)mListAngle[0] * 180 / (float)Math.PI;
+			float angle = (float)mListAngle[0] * 180 / Mathf.PI;
 			
-			Vector2 pivot = new Vector2((mRectPlanTouch.center.x), (mRectPlanTouch.center.y));
-			GUIUtility.RotateAroundPivot(angle, pivot);
+			GUIUtility.RotateAroundPivot(angle, mRectPlanTouch.center);
 			GUI.DrawTexture(mRectPlanTouch, mTexturePlan[mhelicopterDrawCounter]);
 			
 			// The GUI matrix is restored so that the warnings and the red mark are drawn without
 			// rotation.
 			GUI.matrix = SaveMat;
 			
-			if (!isPlanlIsOnRunway)
+			if (!isPlaneOnRunway)
 			{
 				
 				// Edge warnings use the 800x480 design bounds, scaled to the screen.
@@ -543,48 +541,43 @@ public class Helicopter : PlanSuper
 		
 		// The angle is converted from radians to degrees and back, so the result is the same as
 		// the cosine and sine of the raw angle.
-		float _facotr = 0.017453292f;
-		float _magnet = ((float)(mListAngle[0] * Rad2Deg1));
-		double _X, _Y;
+		float angleInDegrees = ((float)(mListAngle[0] * Rad2Deg1));
+		double cosAngle, sinAngle;
 		if (!GamePlay.isSpeed)
 		{
-			_X = Mathf.Cos(_facotr * _magnet);
-			_Y = Mathf.Sin(_facotr * _magnet);
+			cosAngle = Mathf.Cos(Mathf.Deg2Rad * angleInDegrees);
+			sinAngle = Mathf.Sin(Mathf.Deg2Rad * angleInDegrees);
 		}
 		
 		else{
 		
 			// Speed mode moves 1.5 pixels per step instead of 1.
-			_X = 1.5 * Mathf.Cos(_facotr * _magnet);
-			_Y = 1.5 * Mathf.Sin(_facotr * _magnet);
+			cosAngle = 1.5 * Mathf.Cos(Mathf.Deg2Rad * angleInDegrees);
+			sinAngle = 1.5 * Mathf.Sin(Mathf.Deg2Rad * angleInDegrees);
 			
 		
 		}
 		
 		
-		mListAngle[0] = mListAngle[0] + 3.1415926535f;
+		mListAngle[0] = mListAngle[0] + Mathf.PI;
 		
-		mListPoint[0] = new Vector2((float)(mListPoint[0].x - _X), (float)(mListPoint[0].y - _Y));
+		mListPoint[0] = new Vector2((float)(mListPoint[0].x - cosAngle), (float)(mListPoint[0].y - sinAngle));
 	}
 	
 	private double getAngle(double aSourceX, double aSourceY, double aDestiX, double aDestiY)
 	{
-		double angle = Mathf.Atan2((float)(aSourceY - aDestiY), (float)(aSourceX - aDestiX));
-		
-		return angle;
+		return Mathf.Atan2((float)(aSourceY - aDestiY), (float)(aSourceX - aDestiX));
 	}
 	
 	public float convertDegreeTORadian(float degrees)
 	{
-		float radians = (float)(degrees * (3.14f / 180.0f));
-		return radians;
+		return degrees * (3.14f / 180.0f);
 	}
 	
 	// don't used
 	private double calAngle(Vector2 Source, Vector2 Dest)
 	{
-		double angle = Mathf.Atan2(Dest.y - Source.y, Dest.x - Source.x);
-		return angle;
+		return Mathf.Atan2(Dest.y - Source.y, Dest.x - Source.x);
 	}
 	
 	/// <summary>
@@ -598,7 +591,7 @@ public class Helicopter : PlanSuper
 		float dx = Dest.x - Source.x;
 		float dy = Dest.y - Source.y;
 		
-		double rato;
+		double slope;
 		
 		
 		double planeAngle = Mathf.Atan2(Dest.y - Source.y, Dest.x - Source.x);
@@ -611,21 +604,21 @@ public class Helicopter : PlanSuper
 		{
 			if (Mathf.Abs(dx) > Mathf.Abs(dy))
 			{
-				rato = dy / dx;
+				slope = dy / dx;
 				
 				for (double i = Source.x; i <= Dest.x; i++)
 				{
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.x += 1;
-					Source.y += (float)rato;
+					Source.y += (float)slope;
 				}
 			}
 			
 			
 			else
 			{
-				rato = dx / dy;
+				slope = dx / dy;
 				
 				// Moving up-right with y as the main axis: dy is negative, so the ratio dx/dy is
 				// negative, and subtracting it increases x.
@@ -634,7 +627,7 @@ public class Helicopter : PlanSuper
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.y -= 1;
-					Source.x -= (float)rato;
+					Source.x -= (float)slope;
 				}
 			}
 		}
@@ -643,27 +636,27 @@ public class Helicopter : PlanSuper
 		{
 			if (dx > dy)
 			{
-				rato = dy / dx;
+				slope = dy / dx;
 				
 				for (double i = Source.x; i <= Dest.x; i++)
 				{
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.x += 1;
-					Source.y += (float)rato;
+					Source.y += (float)slope;
 				}
 			}
 			
 			else
 			{
-				rato = dx / dy;
+				slope = dx / dy;
 				
 				for (double i = Source.y; i <= Dest.y; i++)
 				{
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.y += 1;
-					Source.x += (float)rato;
+					Source.x += (float)slope;
 				}
 			}
 		}
@@ -672,27 +665,27 @@ public class Helicopter : PlanSuper
 		{
 			if (Mathf.Abs(dx) < Mathf.Abs(dy))
 			{
-				rato = dx / dy;
+				slope = dx / dy;
 				
 				for (double i = Source.y; i <= Dest.y; i++)
 				{
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.y += 1;
-					Source.x += (float)rato;
+					Source.x += (float)slope;
 				}
 			}
 			
 			else
 			{
-				rato = dy / dx;
+				slope = dy / dx;
 				
 				for (double i = Source.x; i >= Dest.x; i--)
 				{
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.x -= 1;
-					Source.y -= (float)rato;
+					Source.y -= (float)slope;
 				}
 			}
 		}
@@ -703,27 +696,27 @@ public class Helicopter : PlanSuper
 			// axis.
 			if (dx > dy)
 			{
-				rato = dx / dy;
+				slope = dx / dy;
 				
 				for (double i = Source.y; i >= Dest.y; i--)
 				{
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.y -= 1;
-					Source.x -= (float)rato;
+					Source.x -= (float)slope;
 				}
 			}
 			
 			else
 			{
-				rato = dy / dx;
+				slope = dy / dx;
 				
 				for (double i = Source.x; i >= Dest.x; i--)
 				{
 					mListPoint.Add(new Vector2(Source.x, Source.y));
 					mListAngle.Add(planeAngle);
 					Source.x -= 1;
-					Source.y -= (float)rato;
+					Source.y -= (float)slope;
 				}
 			}
 		}

@@ -10,8 +10,8 @@ public abstract class PlanSuper
 	public Rect mRectPlanTouch;
 	
 	public bool isCollide;
-	public bool isPlanlIsOnRunway;
-	public bool isPlanStateRemovel;
+	public bool isPlaneOnRunway;
+	public bool isPlanStateRemoval;
 	
 	
 	public Color[] data;

@@ -16,12 +16,12 @@ namespace Game.Tests
 		[Fact]
 		public void EveryLevelHasWholeLanesAndAnUnknownLevelKeepsTheLastOnes()
 		{
-			System.Array[] Lanes() => new System.Array[] { GameModel.mRectPathPlane, GameModel.mVectorStartRunnwayPos, GameModel.mVectorMiddleRunnwayPos, GameModel.mVectorSignalPos, GameModel.mVectorSignalAngle };
+			System.Array[] Lanes() => new System.Array[] { GameModel.mRectPathPlane, GameModel.mVectorStartRunwayPos, GameModel.mVectorMiddleRunwayPos, GameModel.mVectorSignalPos, GameModel.mVectorSignalAngle };
 			for (int level = 1; level <= 6; level++) {
 				GameModel.getLevelCriteria(level);
 				Assert.All(Lanes(), lane => Assert.Equal(level == 4 ? 3 : 2, lane.Length));
 				// A plane of lane n reads signal colour n; a helicopter reads both helipads.
-				Assert.True(GameModel.mSignalColor.Length >= Lanes()[0].Length && GameModel.mRectPathHeliCopter.Length == 2 && GameModel.ParkingPalce.Length > 0, "level " + level);
+				Assert.True(GameModel.mSignalColor.Length >= Lanes()[0].Length && GameModel.mRectPathHeliCopter.Length == 2 && GameModel.ParkingPlace.Length > 0, "level " + level);
 			}
 			System.Array[] last = Lanes();
 			GameModel.getLevelCriteria(9);

@@ -253,7 +253,7 @@ namespace Game.Tests
 			List<PlanSuper> aircraft = Play(ScreenTests.ToLevel1 + "tap 400 240; wait 1.5; tap 406 358; wait 1.5");
 			aircraft.Add(new AirPlane(0));
 			GamePlay.mGameScore = 4;
-			aircraft[0].isPlanStateRemovel = aircraft[1].isPlanStateRemovel = true;
+			aircraft[0].isPlanStateRemoval = aircraft[1].isPlanStateRemoval = true;
 			for (int i = 0; i < 300 && PlayerPrefs.GetInt("Target") == 1; i++)
 				Frame();
 			Assert.Equal(2, PlayerPrefs.GetInt("Target"));
