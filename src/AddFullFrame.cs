@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The full-frame ad over the game-over and level-complete screens: isSHowingFrameAdd is true while
+/// The full-frame ad over the game-over and level-complete screens: isShowingFrameAdd is true while
 /// one covers the screen. With no ad network none does.
 /// </summary>
 public class AddFullFrame : MonoBehaviour
 {
-	public bool isSHowingFrameAdd = false;
+	public bool isShowingFrameAdd = false;
 }

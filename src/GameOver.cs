@@ -89,12 +89,12 @@ public class GameOver : MonoBehaviour
 		_BannerAddImp = gameObject.GetComponent<BannerAddImp>();
 		_AddFrame = gameObject.GetComponent<AddFullFrame>();
 		
-		GetSCoreData();
+		GetScoreData();
 	
 	}
 	
 	void LoadButton(){
-		int[] ids = new int[3]{1,2,3};
+		int[] ids = new int[3]{SUBMIT,REPLAY,RATEUS};
 		int[] xs = new int[3]{513,513,513};
 		int[] ys = new int[3]{145,220,297};
 		for(int i=0; i<mButton.Length; i++){
@@ -131,7 +131,7 @@ public class GameOver : MonoBehaviour
 
 		if (_isAllScoreGot && !_isFlagGet) {
 			_isFlagGet = true;
-			GetFlagfromServer();
+			GetFlagFromServer();
 		}
 		HandleInput ();
 	}
@@ -142,7 +142,7 @@ public class GameOver : MonoBehaviour
 		{
 			if(!_RateUsPopup.IsRateUsShow)
 			{
-				if(!_AddFrame.isSHowingFrameAdd)
+				if(!_AddFrame.isShowingFrameAdd)
 				{
 					GUI.DrawTexture (_mRectBg , _mTextureBg);
 					GUI.DrawTexture (_mRectChain1,_mTextureChain);
@@ -250,7 +250,7 @@ public class GameOver : MonoBehaviour
 		return temp;
 	} 
 
-	private void GetSCoreData()
+	private void GetScoreData()
 	{
 		WWW www = new WWW (ScoreScene.GetScoreLink());
 		StartCoroutine (WaitForRequest (www));
@@ -275,7 +275,7 @@ public class GameOver : MonoBehaviour
 		www.Dispose();
 	} 
 
-	private void GetFlagfromServer()
+	private void GetFlagFromServer()
 	{
 		if (string.IsNullOrEmpty (_GlobalCountry)) {
 			_isAllScoreGot=false;
@@ -283,7 +283,7 @@ public class GameOver : MonoBehaviour
 			var TempCount=Time.time;
 			var name = _FlagPageUrl + RemoveSpace (_GlobalCountry)+ "&count="+ TempCount;
 			WWW www= new WWW (name.Trim());
-			Coroutine waitforflag = StartCoroutine(WaitForRequestFlagLink (www));
+			StartCoroutine(WaitForRequestFlagLink (www));
 		}
 	}
 	string RemoveSpace(string str)

@@ -45,7 +45,7 @@ public class LevelComplete : MonoBehaviour
 		this._AddFrame = base.GetComponent<AddFullFrame>();
 		// The online fetch runs in the background; until it finishes, the labels show the "Not
 		// Found" and "00" defaults.
-		this.GetSCoreData();
+		this.GetScoreData();
 	}
 
 	private void LoadButton()
@@ -117,7 +117,7 @@ public class LevelComplete : MonoBehaviour
 		{
 			if (!this._RateUsPopup.IsRateUsShow)
 			{
-				if (!this._AddFrame.isSHowingFrameAdd)
+				if (!this._AddFrame.isShowingFrameAdd)
 				{
 					GUI.DrawTexture(this._mRectBg, this._mTextureBg);
 					GUI.DrawTexture(this._mRectChain1, this._mTextureChain);
@@ -240,7 +240,7 @@ public class LevelComplete : MonoBehaviour
 		return text;
 	}
 
-	private void GetSCoreData()
+	private void GetScoreData()
 	{
 		base.StartCoroutine(this.WaitForRequest(new WWW(ScoreScene.GetScoreLink())));
 	}
@@ -264,7 +264,7 @@ public class LevelComplete : MonoBehaviour
 		www.Dispose();
 	}
 
-	private void GetFlagfromServer()
+	private void GetFlagFromServer()
 	{
 	}
 

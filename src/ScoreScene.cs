@@ -30,7 +30,7 @@ public class ScoreScene : MonoBehaviour
 
     private bool isShowScoreList = false;
 
-    private float[] yCordinate = new float[10];
+    private float[] yCoordinate = new float[10];
     private Vector2 scrollPosition = Vector2.zero;
        
     private string[] mName = new string[10];
@@ -94,7 +94,7 @@ public class ScoreScene : MonoBehaviour
         // a scaled 20-pixel gap below the previous one.
         for (int i = 0; i < 10; i++)
         {
-            yCordinate[i] = temp;
+            yCoordinate[i] = temp;
             temp += mThumbnailHeight + ScaleY(20);
         }
 
@@ -118,7 +118,7 @@ public class ScoreScene : MonoBehaviour
             _BestScore = 0;
         }
 
-        GetSCoreData();
+        GetScoreData();
 
     }
 
@@ -132,7 +132,7 @@ public class ScoreScene : MonoBehaviour
             if (_isAllScoreGot && !_isFlagGet)
             {
                 _isFlagGet = true;
-                GetFlagfromServer();
+                GetFlagFromServer();
             }
             if (!isShowScoreList)
             {
@@ -163,12 +163,12 @@ public class ScoreScene : MonoBehaviour
                             // The ratio of frame time to touch time rescales the finger movement
                             // to this frame. When touch deltaTime is zero the ratio is infinite or
                             // NaN, and 1 is used instead.
-                            float num = Time.deltaTime / t.deltaTime;
-                            if (num == 0 || float.IsNaN(num) || float.IsInfinity(num))
+                            float deltaTimeFactor = Time.deltaTime / t.deltaTime;
+                            if (deltaTimeFactor == 0 || float.IsNaN(deltaTimeFactor) || float.IsInfinity(deltaTimeFactor))
                             {
-                                num = 1;
+                                deltaTimeFactor = 1;
                             }
-                            Vector2 delta = t.deltaPosition * num;
+                            Vector2 delta = t.deltaPosition * deltaTimeFactor;
                             // Adding delta.y drags the list in the same direction as the finger,
                             // because touch y grows upward while GUI y grows downward.
                             scrollPosition.y += delta.y;
@@ -267,14 +267,14 @@ public class ScoreScene : MonoBehaviour
 				// Each row starts at its precomputed y. The name, country and score labels stack
 				// below it, each advanced by the measured height of the label above plus one
 				// scaled pixel.
-				float height = yCordinate[0];
+				float height = yCoordinate[0];
 				for(int i=0; i< 10; i++)
 				{
 					if(!string.IsNullOrEmpty(mName[i]))
 					{
 						// flag thumbnail
-						height = yCordinate[i];
-						GUI.DrawTexture(new Rect(ScaleX(5), yCordinate[i]+ScaleY(0.8f), mThumbnailWidth, mThumbnailHeight), mFlagThumbnail[i]);
+						height = yCoordinate[i];
+						GUI.DrawTexture(new Rect(ScaleX(5), yCoordinate[i]+ScaleY(0.8f), mThumbnailWidth, mThumbnailHeight), mFlagThumbnail[i]);
 						float width = mThumbnailWidth + ScaleX(30);
 
 						// Draw Text 
@@ -344,7 +344,7 @@ public class ScoreScene : MonoBehaviour
     #endregion
 
     #region GET PREV SCORE DETAIL
-    private void GetSCoreData()
+    private void GetScoreData()
     {
 		WWW www = new WWW(GetScoreLink());  
 		StartCoroutine(WaitForRequest(www));  
@@ -467,7 +467,7 @@ public class ScoreScene : MonoBehaviour
 
     // GET FLAG THUMBNAIL PNG
 
-    private void GetFlagfromServer()
+    private void GetFlagFromServer()
     {
         // An empty country ends the flag chain: clearing _isAllScoreGot stops Update from
         // requesting further flags.
@@ -481,7 +481,7 @@ public class ScoreScene : MonoBehaviour
             // The Time.time suffix gives each request a distinct URL.
             string str = _FlagPageUrl + RemoveSpace(mCountry[mFlagIndex]) + "&count=" + Time.time;
             WWW www = new WWW(str.Trim());
-            Coroutine c = StartCoroutine(WaitForRequestFlagLink(www));
+            StartCoroutine(WaitForRequestFlagLink(www));
 
         }
     }
@@ -561,8 +561,7 @@ public class ScoreScene : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(input))
         {
-            string result = input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);
-            return result;
+            return input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);
         }
         // Empty input yields "Not Found", which is also shown for missing country names.
         return "Not Found";

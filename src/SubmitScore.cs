@@ -29,7 +29,7 @@ public class SubmitScore : MonoBehaviour
 	private Rect _RectFlag;
 	private Rect _RectAlertPopup;
 	private bool _isCountryListShowing=false;
-	private bool _isAlerShowing=false;
+	private bool _isAlertShowing=false;
 	private bool _isSubmitting=false;
 	private int _ScreenWidth;
 	private int _ScreenHeight;
@@ -59,7 +59,7 @@ public class SubmitScore : MonoBehaviour
 	public static bool isSubmitScorePopupIsOpen=false;
 	
 	private string _FlagPageUrl= "http://www.scores.example/CountryFlag/Getflag.aspx?country=";
-	private string _AlertMessege="Unable to establish connection. Please try again!";
+	private string _AlertMessage="Unable to establish connection. Please try again!";
 	public static string network;
 	
 	private int i;
@@ -145,12 +145,12 @@ public class SubmitScore : MonoBehaviour
 		if(PlayerPrefs.HasKey("Country"))
 		{
 			mCountryName=PlayerPrefs.GetString("Country");
-			GetFlagfromServer();
+			GetFlagFromServer();
 		}
 		else
 		{
 			mCountryName="Not Found";
-			GetCountryNameFromSever();
+			GetCountryNameFromServer();
 		}
 		
 		_RectFlag= new Rect(_RectPopup.x+ScaleX(301.0f),_RectPopup.y+ScaleY(150.0f),ScaleX(90.0f),ScaleY(70.0f));
@@ -206,7 +206,7 @@ public class SubmitScore : MonoBehaviour
 			    // The state is set to game over just before the check below, so the GameOver scene
 			    // is always loaded.
 			    GameModel._GameState=GameModel.GameState.GameStateGameOver;
-				_isAlerShowing=false;
+				_isAlertShowing=false;
 				_mIsOkButtonPressed=true;
 				isSubmitScorePopupIsOpen=false;
 			
@@ -252,7 +252,7 @@ public class SubmitScore : MonoBehaviour
 		www.Dispose();
 		
 		network="Inside waitForRequest  4";
-		_isAlerShowing=true;
+		_isAlertShowing=true;
 		_isSubmitting=false;
 	} 
 	
@@ -264,22 +264,22 @@ public class SubmitScore : MonoBehaviour
 	private void ShowingMsg(string str)
 	{
 		string titleText="Connection failure";
-		this._AlertMessege = "Unable to establish \nconnection. Please try again!";
+		this._AlertMessage = "Unable to establish \nconnection. Please try again!";
 		   
 		 if (str!=null && str.Length >= 5)
 			{
 				
 				str=str.Remove(str.Length - 5, 5);
-				string[] msgArry=str.Split('#');
-				if (msgArry.Length < 4)
+				string[] msgArray=str.Split('#');
+				if (msgArray.Length < 4)
 				{
 					return;
 				}
-				string mName = msgArry[0];
+				string mName = msgArray[0];
 				
-				string mCountry = msgArry[1];
-				string mScore = msgArry[2];
-				string mRank = msgArry[3];
+				string mCountry = msgArray[1];
+				string mScore = msgArray[2];
+				string mRank = msgArray[3];
 				
 				Debug.Log("mName"+mName+"mCountry"+mCountry+"mScore"+mScore+"mRank"+mRank);
 				int rank;
@@ -296,12 +296,12 @@ public class SubmitScore : MonoBehaviour
 					// Countries with no real value get a message without the country part.
 					if (mCountry == "other" || mCountry == "Not Found" || mCountry == "OTHER" || mCountry == "Other")
 						{
-							_AlertMessege = "Hello! \n"+maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName))) + "! you have highest\nscore in the World.";
+							_AlertMessage = "Hello! \n"+maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName))) + "! you have highest\nscore in the World.";
 						    
                         }
                     else
 						{
-							_AlertMessege ="Hello \n"+ maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName)))+ "! you made your country\n( " + RemoveSpaceAndOtherSymbol(mCountry) +" ) proud since \nyou have highest score\nin the World.";
+							_AlertMessage ="Hello \n"+ maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName)))+ "! you made your country\n( " + RemoveSpaceAndOtherSymbol(mCountry) +" ) proud since \nyou have highest score\nin the World.";
 						}	
 					
 				}
@@ -311,19 +311,19 @@ public class SubmitScore : MonoBehaviour
 						titleText="Try again";
 						if (mCountry == "other" || mCountry == "Not Found" || mCountry == "OTHER" || mCountry == "Other")
 						{
-							this._AlertMessege = maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName))) + " has highest score " + mScore + ".\n\nNow its your turn :)" ;
+							this._AlertMessage = maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName))) + " has highest score " + mScore + ".\n\nNow its your turn :)" ;
 								
                         }
                         else
 						{
-							this._AlertMessege = "Hello! \n"+ maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mPlayerName))) + " ,\n" + maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName))) +" from " + maxString13(RemoveSpaceAndOtherSymbol(mCountry)) +"\nhas highest score " + mScore + ".\nNow its your turn :)";
+							this._AlertMessage = "Hello! \n"+ maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mPlayerName))) + " ,\n" + maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mName))) +" from " + maxString13(RemoveSpaceAndOtherSymbol(mCountry)) +"\nhas highest score " + mScore + ".\nNow its your turn :)";
 						}	
 					
 				}
 				else
 				{
 					titleText="Congratulations";
-					_AlertMessege ="Hello! \n"+ maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mPlayerName))) + "! You are among\nthe top 10 scorers in the world :)";
+					_AlertMessage ="Hello! \n"+ maxString12(RemoveSpaceAndOtherSymbol(FirstCharToUpper(mPlayerName))) + "! You are among\nthe top 10 scorers in the world :)";
 					
 				}	
 								    	
@@ -337,7 +337,7 @@ public class SubmitScore : MonoBehaviour
 	{
 		if(str.Length>12)
 		{			
-			return str.Substring(0,12)+String.Empty+"..";
+			return str.Substring(0,12)+"..";
 		}
 		return str;
 	}
@@ -345,7 +345,7 @@ public class SubmitScore : MonoBehaviour
 	{
 		if(str.Length>13)
 		{			
-			return str.Substring(0,13)+String.Empty+"..";
+			return str.Substring(0,13)+"..";
 		}
 		return str;
 	}
@@ -353,7 +353,7 @@ public class SubmitScore : MonoBehaviour
 	{
 		if(str.Length>18)
 		{			
-			return str.Substring(0,19)+String.Empty+"..";
+			return str.Substring(0,19)+"..";
 		}
 		return str;
 	}
@@ -371,7 +371,7 @@ public class SubmitScore : MonoBehaviour
 	    // Empty or null input yields the "Not Found" sentinel rather than an empty string.
 	    if (!String.IsNullOrEmpty(input))
         {
-        	return input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);;
+        	return input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);
         }
         else return "Not Found";
 	}
@@ -393,7 +393,7 @@ public class SubmitScore : MonoBehaviour
 				GUI.DrawTexture(new Rect( 0, 0, _ScreenWidth,_ScreenHeight ), _TextureBg );
 				GUI.DrawTexture(new Rect( 0, 0, _ScreenWidth,_ScreenHeight ), blackTexture );
 				GUI.color = clr;
-				if(_isAlerShowing==false)
+				if(_isAlertShowing==false)
 				{
 					GUI.DrawTexture(_RectPopup,_TexturePopup);
 					
@@ -421,7 +421,7 @@ public class SubmitScore : MonoBehaviour
 				else
 				{
 					GUI.DrawTexture(_RectAlertPopup,_TextureAlertPopup);
-					GUI.Label(new Rect(_RectAlertPopup.x+ScaleX(35f),_RectAlertPopup.y+ScaleY(91f),ScaleX(220),ScaleY(80f)),"<color=White>"+this._AlertMessege+"</color>",FontLabel);
+					GUI.Label(new Rect(_RectAlertPopup.x+ScaleX(35f),_RectAlertPopup.y+ScaleY(91f),ScaleX(220),ScaleY(80f)),"<color=White>"+this._AlertMessage+"</color>",FontLabel);
 					mButtonOk.OnGui();
 				}
 		    }
@@ -440,7 +440,7 @@ public class SubmitScore : MonoBehaviour
 						_isCountryListShowing=false;
 							
 						PlayerPrefs.SetString("Country",mCountryName);
-						GetFlagfromServer();
+						GetFlagFromServer();
 					}
 				
 					y+=ScaleY(60f);
@@ -462,7 +462,7 @@ public class SubmitScore : MonoBehaviour
 	{
 		if(_isCountryListShowing==false)
 		{
-		if(_isAlerShowing==false)
+		if(_isAlertShowing==false)
 		{
 			mButtonEditName.HandleInput();
 			mButtonEditCountry.HandleInput();
@@ -526,7 +526,7 @@ public class SubmitScore : MonoBehaviour
 	/// Two-step fetch: the first page returns a flag image address, then that image is loaded into
 	/// the flag texture.
 	/// </summary>
-	private void GetFlagfromServer()
+	private void GetFlagFromServer()
 	{
 		
 		string uri = _FlagPageUrl+ RemoveSpace(mCountryName);
@@ -575,7 +575,6 @@ public class SubmitScore : MonoBehaviour
 				// Writes into the texture shown in the popup, which starts as the thumbnail, so
 				// the thumbnail asset itself is replaced.
 				www.LoadImageIntoTexture(_TextureFlag);
-				string data = www.text;
 				Debug.Log("WWW Ok!: " + www.text);
 				
 	    } 
@@ -586,7 +585,7 @@ public class SubmitScore : MonoBehaviour
 		www.Dispose();
 	}
 	
-	private void GetCountryNameFromSever()
+	private void GetCountryNameFromServer()
 	{
 		
 		string uri = "http://scores.example/score/TopTenScore.aspx?ScoreModule=1";
@@ -605,7 +604,7 @@ public class SubmitScore : MonoBehaviour
 			// country.
 			mCountryName=data;
 			PlayerPrefs.SetString("Country",mCountryName);
-			GetFlagfromServer();
+			GetFlagFromServer();
 			Debug.Log("WWW Ok!: " + www.text);
 	    } 
 	    else 
