@@ -21,7 +21,7 @@ public class RateUsDropDown : MonoBehaviour
 	private const int BUTTON_SMILEY_5 = 5;
 	private const int BUTTON_EXIT = 6;
 	
-	private Rect mScrrenRect = new Rect (0,0, Screen.width, Screen.height);
+	private Rect mScreenRect = new Rect (0,0, Screen.width, Screen.height);
 	private Rect _mBackgroundRect;
 
 	private bool mIsAppShowingDialog;
@@ -30,7 +30,7 @@ public class RateUsDropDown : MonoBehaviour
 	/// Static so it outlives this component; once set, IsRateUsDialogWillBeShow returns false for
 	/// the rest of the process.
 	/// </summary>
-	public static bool _mIsAlradyShown = false;
+	public static bool _mIsAlreadyShown = false;
 	
 	
 	// Callback to send dialog state
@@ -89,14 +89,14 @@ public class RateUsDropDown : MonoBehaviour
 				// Row width is the sum of the button widths plus 6 px between neighbours; e.g.
 				// five 60 px buttons give 300 + 4*6 = 324, which is centred by halving
 				// Screen.width - 324.
-				float totateDialogWidth = 0;
+				float totalDialogWidth = 0;
 				for (int i = 0; i < _mSmileyArray.Length; i++) {
-						totateDialogWidth += _mSmileyArray [i].Width;
+						totalDialogWidth += _mSmileyArray [i].Width;
 				}
 				float spaceBtwButton = 6;
-				totateDialogWidth += spaceBtwButton * (_mSmileyArray.Length - 1);
+				totalDialogWidth += spaceBtwButton * (_mSmileyArray.Length - 1);
 			
-			float startX = (Screen.width - totateDialogWidth) / 2;
+			float startX = (Screen.width - totalDialogWidth) / 2;
 
 				for (int i = 0; i < _mSmileyArray.Length; i++) {
 					_mSmileyArray [i].X = startX;
@@ -156,7 +156,7 @@ public class RateUsDropDown : MonoBehaviour
 		{
 			int count = PlayerPrefs.GetInt ("RateUSCount", 0);
 			count++;
-			if (count % 2 != 0 || PlayerPrefs.GetInt ("RatedApp", 0) == 1 || _mIsAlradyShown)
+			if (count % 2 != 0 || PlayerPrefs.GetInt ("RatedApp", 0) == 1 || _mIsAlreadyShown)
 				return false;
 			else
 				return true;
@@ -196,14 +196,14 @@ public class RateUsDropDown : MonoBehaviour
 
 				_mFullScreenRect = new Rect (0, 0, Screen.width, Screen.height);
 				
-				float totateDialogWidth = 0;
+				float totalDialogWidth = 0;
 				for (int i = 0; i < _mSmileyArray.Length; i++) {
-					totateDialogWidth += _mSmileyArray [i].Width;
+					totalDialogWidth += _mSmileyArray [i].Width;
 				}
 				float spaceBtwButton = 6;
-				totateDialogWidth += spaceBtwButton * (_mSmileyArray.Length - 1);
+				totalDialogWidth += spaceBtwButton * (_mSmileyArray.Length - 1);
 				
-				float startX = (Screen.width - totateDialogWidth) / 2;
+				float startX = (Screen.width - totalDialogWidth) / 2;
 				
 				for (int i = 0; i < _mSmileyArray.Length; i++) {
 					_mSmileyArray [i].X = startX;
@@ -238,7 +238,7 @@ public class RateUsDropDown : MonoBehaviour
 			} else {
 				SetDialogStatus (false);
 				generateEvent (false);
-				_mIsAlradyShown = true;
+				_mIsAlreadyShown = true;
 			}
 			
 		}
@@ -298,15 +298,13 @@ public class RateUsDropDown : MonoBehaviour
 		}
 		
 		/// <summary>
-		/// Draw order matters: black cover, then background, then buttons on top. The smiley loop
-		/// uses 5 as a fixed count, matching _mSmileyArray's size.
+		/// Draw order matters: black cover, then background, then buttons on top.
 		/// </summary>
 		private void OnGUI ()
 		{
 			if (IsAppShowingDialog () && _mBackground != null) {
 				GUI.depth = 1;
-				Color inColor = new Color (0f, 0f, 0f, 1f);
-				GUI.color = inColor;
+				GUI.color = Color.black;
 				GUI.DrawTexture (_mFullScreenRect, mBlackTexture);
 				// Unity colour components are in 0..1, so 255 acts as full white here; the texture
 				// is drawn untinted.
@@ -315,7 +313,7 @@ public class RateUsDropDown : MonoBehaviour
 				
 				
 				_mCloseButton.OnGui ();
-				for (int i = 0; i < 5; i++) {
+				for (int i = 0; i < _mSmileyArray.Length; i++) {
 					_mSmileyArray [i].OnGui ();
 				}
 				

@@ -58,7 +58,7 @@ Texture2D _TexturePopup;
 
         //Start Image
        
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < _TextureStar.Length; i++)
         {
             _TextureStar[i] = Resources.Load<Texture2D>("rateus/"+(i+1));
         }
@@ -77,22 +77,19 @@ Texture2D _TexturePopup;
         _ButtonSuggestion.Y = ScaleY(383);
         
 
-        _ButtonLike.ButtonPressedEvent += new GuiButton.ButtonPressed(ButtonLikeCliked);
+        _ButtonLike.ButtonPressedEvent += new GuiButton.ButtonPressed(ButtonLikeClicked);
         _ButtonSuggestion.ButtonPressedEvent += new GuiButton.ButtonPressed(ButtonSuggestionClick);
 
 
 
     }
 
-    void ButtonLikeCliked(int id)
+    void ButtonLikeClicked(int id)
     {
-        string link = string.Empty;
-
 		// Both buttons store "rate" = 1000 in PlayerPrefs; either choice is saved the same way.
 		PlayerPrefs.SetInt("rate",1000);
 		
-		link = "market://details?id=APP_PACKAGE_ID";
-		Application.OpenURL(link);
+		Application.OpenURL("market://details?id=APP_PACKAGE_ID");
     }
 
     void ButtonSuggestionClick(int id)

@@ -200,24 +200,24 @@ public class SoundPopup : MonoBehaviour {
 					return;
 				mTouchHandler = false;
 				
-				if(_mLeftButton._RectButtonLargeScale.Contains(new Vector2(aPosition.x ,aPosition.y))){
+				if(_mLeftButton._RectButtonLargeScale.Contains(aPosition)){
 					if(_GifLoader.IsShowLeftRightButton()){
 					_GifLoader.leftButtonPressed();
 					}else{
-						if(_GifLoader.GetAdsRect().Contains(new Vector2(aPosition.x,aPosition.y))){
+						if(_GifLoader.GetAdsRect().Contains(aPosition)){
 							_GifLoader.HandleAdsClick();
 						}
 					}
-				}else if(_mRightButton._RectButtonLargeScale.Contains(new Vector2(aPosition.x ,aPosition.y))){
+				}else if(_mRightButton._RectButtonLargeScale.Contains(aPosition)){
 					if(_GifLoader.IsShowLeftRightButton()){
 						_GifLoader.rightButtonPressed();	
 					}else{
-						if(_GifLoader.GetAdsRect().Contains(new Vector2(aPosition.x,aPosition.y))){
+						if(_GifLoader.GetAdsRect().Contains(aPosition)){
 							_GifLoader.HandleAdsClick();
 						}
 					}
 				}else{
-					if(_GifLoader.GetAdsRect().Contains(new Vector2(aPosition.x,aPosition.y))){
+					if(_GifLoader.GetAdsRect().Contains(aPosition)){
 						_GifLoader.HandleAdsClick();
 					}
 				}

@@ -13,8 +13,8 @@ public class XmlParser : MonoBehaviour
 	private static AndroidJavaObject jo;
 	public static XmlParser mInstance=null;
 		
-	public delegate void XmlParsingComlete (ArrayList aTagARray , ArrayList aElementArray);
-	public event XmlParsingComlete mParsingEvent; 
+	public delegate void XmlParsingComplete (ArrayList aTagArray , ArrayList aElementArray);
+	public event XmlParsingComplete mParsingEvent; 
 	
 	public delegate void XmlParsingFailed ();
 	public event XmlParsingFailed mParsingFailed;
@@ -80,14 +80,14 @@ public class XmlParser : MonoBehaviour
 	{
 		AndroidJavaObject javaObj= new AndroidJavaObject("com.outsource.alerthandler.UtilityHandler"); 
 		jo= jc.GetStatic<AndroidJavaObject>("currentActivity");	
-		// Results come back through XMlParsingCallback on the native side; the final false is
+		// Results come back through XmlParsingCallback on the native side; the final false is
 		// passed straight to FetchXmlAndParse.
-		javaObj.Call("FetchXmlAndParse", aUrl, jo,new XMlParsingCallback (),false);
+		javaObj.Call("FetchXmlAndParse", aUrl, jo,new XmlParsingCallback (),false);
 		javaObj.Dispose();
 	}
 	
-	 class XMlParsingCallback : AndroidJavaProxy {
-		public XMlParsingCallback () : base("com.outsource.alerthandler.IXmlParsingCompleted") {}
+	 class XmlParsingCallback : AndroidJavaProxy {
+		public XmlParsingCallback () : base("com.outsource.alerthandler.IXmlParsingCompleted") {}
 		
 		public void completed () {
 			// Raises the event with no null check, so a subscriber must be attached before parsing

@@ -24,7 +24,7 @@ public class ZneGifLoader : MonoBehaviour
 	
 	private static bool mIsGneGifLoaded;
 
-	private int mIsTexuterLoaded = 2;
+	private int mTextureLoadState = 2;
 
 	private float mFirstFrameDuration = 0.5f;
 	
@@ -65,7 +65,7 @@ public class ZneGifLoader : MonoBehaviour
 	
 	private static int mSelectedIndex = 0;
 
-	private Texture2D mProcessingTexure ;
+	private Texture2D mProcessingTexture ;
 
 	private bool _mIsTextureLoaded =false;
 
@@ -86,13 +86,13 @@ public class ZneGifLoader : MonoBehaviour
 		DontDestroyOnLoad(this.gameObject);
 		mActiveFrameChangeDuration = mFirstFrameDuration;
 		mTimerEnumerator=	StartTimer();
-		mAdsStatusEnumerator = ReadSeverAdsId();
+		mAdsStatusEnumerator = ReadServerAdsId();
 		if(AlertHandlerPlugin.GetInstance().IsConnected()==false){
 			InitializeAddHandler.mBeginingTiming = 1;
 		}
 		StartCoroutine(mAdsStatusEnumerator);
 		StartCoroutine(mTimerEnumerator);
-		XmlParser.GetInstance().mParsingEvent +=new XmlParser.XmlParsingComlete(XmlParsingComplete);
+		XmlParser.GetInstance().mParsingEvent +=new XmlParser.XmlParsingComplete(XmlParsingComplete);
 		XmlParser.GetInstance().mParsingFailed +=new XmlParser.XmlParsingFailed(XmlParsingFailed);
 		string countryName = string.Empty;
 		try{
@@ -106,13 +106,13 @@ public class ZneGifLoader : MonoBehaviour
 		mProgressBar[0] = Resources.Load ("AdsPopupModule/progress1") as Texture2D;
 		mProgressBar[1] = Resources.Load ("AdsPopupModule/progress2") as Texture2D;
 		
-		mProcessingTexure = new Texture2D (10, 10);
+		mProcessingTexture = new Texture2D (10, 10);
 		for(int x=0;x<10;x++){
 			for(int y=0;y<10;y++){
-				mProcessingTexure.SetPixel(x,y,Color.black);
+				mProcessingTexture.SetPixel(x,y,Color.black);
 			}
 		}
-		mProcessingTexure.Apply();
+		mProcessingTexture.Apply();
 	}
 	
 	//Update is called Every Frame
@@ -176,11 +176,10 @@ public class ZneGifLoader : MonoBehaviour
 		}
 	}
 	
-	private IEnumerator ReadSeverAdsId(){
+	private IEnumerator ReadServerAdsId(){
 		string version = AlertHandlerPlugin.GetInstance().getApplicationVersionCode();
 		string mPackage = ElnonorUtilityAndroid.GetPackageName().Trim();
-		WWW www = null;
-		www = new WWW("http://www.adserver.example/adsserver/get_ads_visibility_status.php?urlversion=1"+ "&p="+mPackage+"&v="+version);
+		WWW www = new WWW("http://www.adserver.example/adsserver/get_ads_visibility_status.php?urlversion=1"+ "&p="+mPackage+"&v="+version);
 		
 		yield return www;
 		if(!string.IsNullOrEmpty(www.error)){
@@ -238,8 +237,8 @@ public class ZneGifLoader : MonoBehaviour
 	private IEnumerator DownloadStaticTexture(WWW www){
 		Destroy (_mTextureBanner);
 		_mTextureBanner = null;
-		if(mIsTexuterLoaded != 2){
-			mIsTexuterLoaded = 1;
+		if(mTextureLoadState != 2){
+			mTextureLoadState = 1;
 		}
 		yield return www;
 		try{
@@ -250,7 +249,7 @@ public class ZneGifLoader : MonoBehaviour
 				CropTexture();
 				mFirstFrameDuration = mAdsDetailsArray[mSelectedIndex].mFrame1Duration;
 				mSecondFrameDuration = mAdsDetailsArray[mSelectedIndex].mFrame2Duration;
-				mIsTexuterLoaded = 0;
+				mTextureLoadState = 0;
 				_mIsTextureLoaded =false;
 			}else{
 				_mIsTextureLoaded =false;
@@ -276,7 +275,7 @@ public class ZneGifLoader : MonoBehaviour
 	
 	
 	
-	public void drawGif(Rect aRect, Texture2D aDefualtTexture)
+	public void drawGif(Rect aRect, Texture2D aDefaultTexture)
 	{
 		try{
 			_mRectDefault=aRect;
@@ -284,8 +283,8 @@ public class ZneGifLoader : MonoBehaviour
 				mIsRectLoaded = true;
 				mProgressBarRect = new Rect(aRect.x+(aRect.width-AlertHandlerPlugin.ScaleX(75))/2,aRect.y+(aRect.height-AlertHandlerPlugin.ScaleX(75))/2,AlertHandlerPlugin.ScaleX(75),AlertHandlerPlugin.ScaleX(75));
 			}
-			if(_mIsTextureLoaded && mIsTexuterLoaded !=2){
-				GUI.DrawTexture(aRect, mProcessingTexure);
+			if(_mIsTextureLoaded && mTextureLoadState !=2){
+				GUI.DrawTexture(aRect, mProcessingTexture);
 				GUI.DrawTexture(mProgressBarRect, mProgressBar[mProgressBarIndex]);
 			}
 			else if(_mLoadedTexture1!=null && !_switchImage){
@@ -294,7 +293,7 @@ public class ZneGifLoader : MonoBehaviour
 			else if(_mLoadedTexture2!=null && _switchImage){
 				GUI.DrawTexture(aRect,_mLoadedTexture2);
 			}else{
-				GUI.DrawTexture(aRect, aDefualtTexture);
+				GUI.DrawTexture(aRect, aDefaultTexture);
 			}
 		}catch(Exception e){
 			
