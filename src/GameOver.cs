@@ -411,7 +411,7 @@ public class GameOver : MonoBehaviour
 	{
 		if (!string.IsNullOrEmpty (input)) 
 		{
-			var FirstUpperCaseString = input.Substring (0, 1).ToString ().ToUpper () + input.Substring (1, input.Length - 1);
+			var FirstUpperCaseString = input.Substring (0, 1).ToUpper () + input.Substring (1, input.Length - 1);
 			return FirstUpperCaseString;
 		}
 		return "Not Found";

@@ -4,7 +4,7 @@ using GoogleMobileAds.Common;
 
 /// <summary>
 /// The ads: a top and a bottom banner, and the full-screen ad shown before a scene. None shows in
-/// the full version (set only by the ad status server's answer 3); mBeginingTiming = 1 (offline, or
+/// the full version (set only by the ad status server's answer 3); mBeginningTiming = 1 (offline, or
 /// the ad status answer 4) skips the full-screen ad at the start.
 /// </summary>
 public class InitializeAddHandler
@@ -14,7 +14,7 @@ public class InitializeAddHandler
 	private const string BANNER_AD_UNIT_ID = "banner-ad-unit";
 	private const string INTERSTITIAL_AD_UNIT_ID = "interstitial-ad-unit";
 
-	public static int mBeginingTiming = 0;
+	public static int mBeginningTiming = 0;
 	public static bool mIsApplicationFullVersion = false;
 
 	public static InitializeAddHandler _GoogleBannerTopAd = new InitializeAddHandler(AdPosition.Top);
@@ -54,7 +54,7 @@ public class InitializeAddHandler
 			mInterstitial.CreateInterstitialAd(INTERSTITIAL_AD_UNIT_ID);
 			mInterstitial.LoadAd(new AdRequest());
 		}
-		if (!mIsApplicationFullVersion && mBeginingTiming != 1 && mInterstitial.IsLoaded()) {
+		if (!mIsApplicationFullVersion && mBeginningTiming != 1 && mInterstitial.IsLoaded()) {
 			mInterstitial.ShowInterstitial();
 		}
 		Application.LoadLevel(aScene);

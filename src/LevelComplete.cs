@@ -401,7 +401,7 @@ public class LevelComplete : MonoBehaviour
 		{
 			return "Not Found";
 		}
-		return input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);
+		return input.Substring(0, 1).ToUpper() + input.Substring(1, input.Length - 1);
 	}
 
 	private string ReplaceSpaceAndOtherSymbol(string str)

@@ -92,7 +92,7 @@ public class ScoreScene : MonoBehaviour
         float temp = 0;
         // Row tops are precomputed once for all ten entries; each row is one thumbnail height plus
         // a scaled 20-pixel gap below the previous one.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < yCoordinate.Length; i++)
         {
             yCoordinate[i] = temp;
             temp += mThumbnailHeight + ScaleY(20);
@@ -268,7 +268,7 @@ public class ScoreScene : MonoBehaviour
 				// below it, each advanced by the measured height of the label above plus one
 				// scaled pixel.
 				float height = yCoordinate[0];
-				for(int i=0; i< 10; i++)
+				for(int i=0; i< mName.Length; i++)
 				{
 					if(!string.IsNullOrEmpty(mName[i]))
 					{
@@ -561,7 +561,7 @@ public class ScoreScene : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(input))
         {
-            return input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);
+            return input.Substring(0, 1).ToUpper() + input.Substring(1, input.Length - 1);
         }
         // Empty input yields "Not Found", which is also shown for missing country names.
         return "Not Found";

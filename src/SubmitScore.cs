@@ -371,7 +371,7 @@ public class SubmitScore : MonoBehaviour
 	    // Empty or null input yields the "Not Found" sentinel rather than an empty string.
 	    if (!String.IsNullOrEmpty(input))
         {
-        	return input.Substring(0, 1).ToString().ToUpper() + input.Substring(1, input.Length - 1);
+        	return input.Substring(0, 1).ToUpper() + input.Substring(1, input.Length - 1);
         }
         else return "Not Found";
 	}

@@ -88,7 +88,7 @@ public class ZneGifLoader : MonoBehaviour
 		mTimerEnumerator=	StartTimer();
 		mAdsStatusEnumerator = ReadServerAdsId();
 		if(AlertHandlerPlugin.GetInstance().IsConnected()==false){
-			InitializeAddHandler.mBeginingTiming = 1;
+			InitializeAddHandler.mBeginningTiming = 1;
 		}
 		StartCoroutine(mAdsStatusEnumerator);
 		StartCoroutine(mTimerEnumerator);
@@ -187,7 +187,7 @@ public class ZneGifLoader : MonoBehaviour
 		}else{
 			string str = www.text.Trim();
 			if((str.Contains("4")) && (str.Length < 2)){
-				InitializeAddHandler.mBeginingTiming = 1;
+				InitializeAddHandler.mBeginningTiming = 1;
 			}
 			else if((str.Contains("3")) && (str.Length < 2)){
 				InitializeAddHandler.mIsApplicationFullVersion = true;

@@ -55,7 +55,7 @@ namespace Game.Tests
 					Environment.SetEnvironmentVariable("GAME_SERVER", null);
 				}
 			}
-			Assert.Equal(1, InitializeAddHandler.mBeginingTiming);
+			Assert.Equal(1, InitializeAddHandler.mBeginningTiming);
 			Assert.False(InitializeAddHandler.mIsApplicationFullVersion);
 		}
 
