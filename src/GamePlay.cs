@@ -176,15 +176,12 @@ public class GamePlay : MonoBehaviour
 		 	_ParticleWater [i].emit = false;
 		 }
 		 
-		 GameObject temp = GameObject.FindGameObjectWithTag ("AudioPlayer");
-	   	 mBoomSound = temp.GetComponent<AudioPlayer> ();
+		 mBoomSound = GameObject.FindGameObjectWithTag ("AudioPlayer").GetComponent<AudioPlayer> ();
 		 
 		 
-		 GameObject temp1 = GameObject.FindGameObjectWithTag ("Audio");
-		 _mPlayer = temp1.GetComponent<AudioPlayer> ();
+		 _mPlayer = GameObject.FindGameObjectWithTag ("Audio").GetComponent<AudioPlayer> ();
 		 
-		 GameObject temp2 = GameObject.FindGameObjectWithTag ("HelicopterSound");
-		 _mHeliCopterSound = temp2.GetComponent<AudioPlayer> ();
+		 _mHeliCopterSound = GameObject.FindGameObjectWithTag ("HelicopterSound").GetComponent<AudioPlayer> ();
 		 	
 		 
 		 
@@ -1023,9 +1020,7 @@ public class GamePlay : MonoBehaviour
 			
 			if (isTargetMode) {
 				mButtonOK.OnGui ();
-				string mTime = "Target";
-				labelWidth = mTime.Length;
-				mTime = "    Land " + mTargetScore + " Aircrafts ";
+				string mTime = "    Land " + mTargetScore + " Aircrafts ";
 				labelWidth = mTime.Length;
 				labelWidth *= 20;
 				
